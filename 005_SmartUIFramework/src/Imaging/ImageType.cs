@@ -1,0 +1,12 @@
+namespace SmartUIFramework.Imaging
+{
+    /// <summary>
+    /// Chooses how an image is loaded and drawn.
+    /// </summary>
+    public enum ImageType
+    {
+        Standard,
+        AlphaImage,
+        Icon
+    }
+}

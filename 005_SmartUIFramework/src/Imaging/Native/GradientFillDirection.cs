@@ -1,0 +1,11 @@
+namespace SmartUIFramework.Imaging.Native
+{
+    /// <summary>
+    /// Axis along which a gradient changes colour.
+    /// </summary>
+    public enum GradientFillDirection
+    {
+        Horizontal,
+        Vertical
+    }
+}
