@@ -163,7 +163,7 @@ namespace VelnoZo.BinarySerializer7
                 case intPtrTypeNum:
                     return new IntPtr(reader.ReadInt64());
                 default:
-                    return new NotSupportedException("Invalid ValueTypeNum:" + typeNum);
+                    throw new NotSupportedException("Invalid ValueTypeNum:" + typeNum);
             }
         }
 
@@ -193,7 +193,7 @@ namespace VelnoZo.BinarySerializer7
                 return;
             }
             Type objType = obj.GetType();
-            if (objType.IsPrimitive || objType == typeof(string))
+            if (objType.IsPrimitive || objType == typeof(string) || objType == typeof(decimal))
             {
                 WritePrimitive(objType, obj, writer);
                 return;

@@ -1,0 +1,10 @@
+using System;
+using System.IO;
+
+static class Program
+{
+    static void Main(string[] args)
+    {
+        File.AppendAllText(Environment.GetEnvironmentVariable("RECORD_RUN"), "ran " + string.Join(" ", args) + "\n");
+    }
+}
