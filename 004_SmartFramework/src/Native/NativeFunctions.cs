@@ -46,6 +46,17 @@ namespace SmartFramework.Native
     [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Auto)]
     public static extern int GetWindowText(IntPtr hWnd, StringBuilder title, int maxCount);
 
+    public delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
+    /// <summary>
+    /// Enumerates the top-level windows; a process's main window is its first visible one.
+    /// </summary>
+    [DllImport("coredll.dll")]
+    public static extern bool EnumWindows(EnumWindowsProc callback, IntPtr lParam);
+    [DllImport("coredll.dll")]
+    public static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint processId);
+    [DllImport("coredll.dll")]
+    public static extern bool IsWindowVisible(IntPtr hWnd);
+
     public const int TH32CS_SNAPPROCESS = 2;
     public const int TH32CS_SNAPNOHEAPS = 0x40000000;
     public const int TH32CS_SNAPMODULES = 8;

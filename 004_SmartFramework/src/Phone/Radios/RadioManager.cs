@@ -120,6 +120,7 @@ namespace SmartFramework.Phone.Radios
       this.DeviceType = RadioDeviceType.Bluetooth;
       this.DesiredSate = baseDevice.DesiredSate;
       this.DisplayName = baseDevice.DisplayName;
+      this.DeviceName = baseDevice.DeviceName;
 
       int state = 0;
       RadioManager.OEMGetBthPowerState(ref state);

@@ -14,7 +14,7 @@ namespace SmartFramework.Phone.SIM
       IntPtr phone = Marshal.AllocHGlobal(512);
       int ret = NativeFunctions.SmsGetPhoneNumber(phone);
       // The string is read starting 4 bytes past the buffer start.
-      string strphone = Marshal.PtrToStringUni(new IntPtr(phone.ToInt32() + 4));
+      string strphone = Marshal.PtrToStringUni(new IntPtr(phone.ToInt64() + 4));
       // The buffer is freed before the result check, so it is released on failure too.
       Marshal.FreeHGlobal(phone);
       if (ret != 0)
@@ -68,7 +68,7 @@ namespace SmartFramework.Phone.SIM
       }
 
       NativeFunctions.SimDeinitialize(hSIM);
-      return Encoding.ASCII.GetString(buffer2, 0, buffer2.Length);
+      return Encoding.ASCII.GetString(buffer2, 0, iCount2);
     }
   }
 }
