@@ -3,18 +3,12 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using VelnoZo.BinarySerializer7;
-using SmartFramework.Graphics;
-using SmartFramework.Pages;
-using SmartFramework.Threading;
-using SmartFramework.Helpers;
 
 using SmartUIFramework;
 
-using SmartFramework.UI;
 using SmartFramework;
 using SmartFramework.Globalization;
 using SmartUIFramework.UI.Dialogs;
-using SmartUIFramework.UI.Controls;
 using SmartUIFramework.UI.Style;
 using SmartUIFramework.UI.Style.Presets;
 

@@ -1,4 +1,3 @@
-using SmartFramework.FileServices;
 
 namespace SmartUIFramework
 {

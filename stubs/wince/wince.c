@@ -720,3 +720,152 @@ intptr_t SHGetFileInfo(char **path, uint32_t attributes, shfileinfo_t *info, int
     }
     return 1;
 }
+
+/* ---- drawing: device contexts are libgdiplus graphics (what Graphics.GetHdc gives here) ---- */
+
+typedef struct { float X, Y, Width, Height; } gp_rectf_t;
+extern int GdipGetImageGraphicsContext(void *image, void **graphics);
+extern int GdipDeleteGraphics(void *graphics);
+extern int GdipDisposeImage(void *image);
+extern int GdipCreateFromHDC(void *hdc, void **graphics);
+extern int GdipCreateStringFormat(int flags, int language, void **format);
+extern int GdipDeleteStringFormat(void *format);
+extern int GdipMeasureString(void *graphics, const WCHAR *text, int length, void *font, const gp_rectf_t *layout,
+                             void *format, gp_rectf_t *bounds, int *codepoints, int *lines);
+
+typedef struct { int32_t left, top, right, bottom; } rect_t;
+
+#define MAX_DCS 64
+static struct { void *hdc, *bitmap, *font; } dcs[MAX_DCS];
+static pthread_mutex_t dc_lock = PTHREAD_MUTEX_INITIALIZER;
+
+static int dc_slot(void *hdc, int create)
+{
+    for (int i = 0; i < MAX_DCS; i++) if (dcs[i].hdc == hdc) return i;
+    if (!create) return -1;
+    for (int i = 0; i < MAX_DCS; i++) if (!dcs[i].hdc) { dcs[i].hdc = hdc; dcs[i].bitmap = dcs[i].font = NULL; return i; }
+    return -1;
+}
+
+/* A device context of its own: a libgdiplus graphics on a 1 x 1 bitmap. */
+static void *new_dc(void)
+{
+    void *bitmap = NULL, *graphics = NULL;
+    if (GdipCreateBitmapFromScan0(1, 1, 0, PixelFormat32bppARGB, NULL, &bitmap) != 0) return NULL;
+    if (GdipGetImageGraphicsContext(bitmap, &graphics) != 0) { GdipDisposeImage(bitmap); return NULL; }
+    pthread_mutex_lock(&dc_lock);
+    int i = dc_slot(graphics, 1);
+    if (i >= 0) dcs[i].bitmap = bitmap;
+    pthread_mutex_unlock(&dc_lock);
+    return graphics;
+}
+
+void *GetDC(HANDLE hwnd) { (void)hwnd; return new_dc(); }
+void *GetWindowDC(HANDLE hwnd) { (void)hwnd; return new_dc(); }
+
+int ReleaseDC(HANDLE hwnd, void *hdc)
+{
+    void *bitmap = NULL;
+    (void)hwnd;
+    pthread_mutex_lock(&dc_lock);
+    int i = dc_slot(hdc, 0);
+    if (i >= 0) { bitmap = dcs[i].bitmap; dcs[i].hdc = NULL; }
+    pthread_mutex_unlock(&dc_lock);
+    if (i < 0 || !bitmap) return 0;
+    GdipDeleteGraphics(hdc);
+    GdipDisposeImage(bitmap);
+    return 1;
+}
+
+/* The object selected into a DC; only fonts are selected by the code. */
+void *SelectObject(void *hdc, void *object)
+{
+    void *old = NULL;
+    pthread_mutex_lock(&dc_lock);
+    int i = dc_slot(hdc, 1);
+    if (i >= 0) { old = dcs[i].font; dcs[i].font = object; }
+    pthread_mutex_unlock(&dc_lock);
+    return old;
+}
+
+static BOOL window_rect(HANDLE hwnd, rect_t *rect, int on_screen)
+{
+    Window root, child;
+    int x, y;
+    unsigned int width, height, border, depth;
+    BOOL ok = 0;
+    Display *d = lock_display();
+    memset(rect, 0, sizeof *rect);
+    if (!d) return 0;
+    Window w = (Window)(uintptr_t)hwnd;
+    if (XGetGeometry(d, w, &root, &x, &y, &width, &height, &border, &depth)) {
+        if (on_screen) XTranslateCoordinates(d, w, root, 0, 0, &x, &y, &child);
+        else x = y = 0;
+        rect->left = x; rect->top = y;
+        rect->right = x + (int)width; rect->bottom = y + (int)height;
+        ok = 1;
+    }
+    unlock_display();
+    return ok;
+}
+
+BOOL GetClientRect(HANDLE hwnd, rect_t *rect) { return window_rect(hwnd, rect, 0); }
+BOOL GetWindowRect(HANDLE hwnd, rect_t *rect) { return window_rect(hwnd, rect, 1); }
+
+#define DT_WORDBREAK 0x10
+#define DT_CALCRECT 0x400
+#define StringFormatFlagsNoWrap 0x1000
+
+/* Measures the text with the DC's selected font through libgdiplus; with DT_CALCRECT the
+ * rectangle is set to the text's size. Drawing the text is the renderer's: nothing is drawn. */
+int DrawText(void *hdc, const char *text, int count, rect_t *rect, int format)
+{
+    void *font = NULL, *graphics = NULL, *string_format = NULL;
+    pthread_mutex_lock(&dc_lock);
+    int i = dc_slot(hdc, 0);
+    if (i >= 0) font = dcs[i].font;
+    pthread_mutex_unlock(&dc_lock);
+    if (!text || !rect || !font) return 0;
+    size_t n = strlen(text);
+    WCHAR *wide = calloc(n + 1, sizeof(WCHAR));
+    put_wide(wide, n + 1, text);
+    int length = 0;
+    while (wide[length]) length++;
+    if (count >= 0 && count < length) length = count;
+    gp_rectf_t layout = { 0, 0, (format & DT_WORDBREAK) ? (float)(rect->right - rect->left) : 0, 0 }, bounds = { 0, 0, 0, 0 };
+    int height = 0;
+    if (GdipCreateFromHDC(hdc, &graphics) == 0 &&
+        GdipCreateStringFormat((format & DT_WORDBREAK) ? 0 : StringFormatFlagsNoWrap, 0, &string_format) == 0 &&
+        GdipMeasureString(graphics, wide, length, font, &layout, string_format, &bounds, NULL, NULL) == 0) {
+        height = (int)(bounds.Height + 0.999f);
+        if (format & DT_CALCRECT) {
+            rect->right = rect->left + (int)(bounds.Width + 0.999f);
+            rect->bottom = rect->top + height;
+        }
+    }
+    if (string_format) GdipDeleteStringFormat(string_format);
+    if (graphics) GdipDeleteGraphics(graphics);
+    free(wide);
+    return height;
+}
+
+/* The pixel copies are the device's renderer: success, nothing drawn. */
+BOOL BitBlt(void *dest, int x, int y, int width, int height, void *source, int sx, int sy, int rop)
+{
+    (void)dest; (void)x; (void)y; (void)width; (void)height; (void)source; (void)sx; (void)sy; (void)rop;
+    return 1;
+}
+
+int AlphaBlend(void *dest, int x, int y, int width, int height, void *source, int sx, int sy, int swidth,
+               int sheight, uint32_t blend)
+{
+    (void)dest; (void)x; (void)y; (void)width; (void)height; (void)source; (void)sx; (void)sy;
+    (void)swidth; (void)sheight; (void)blend;
+    return 1;
+}
+
+BOOL GradientFill(void *hdc, void *vertices, uint32_t vertex_count, void *mesh, uint32_t mesh_count, uint32_t mode)
+{
+    (void)hdc; (void)vertices; (void)vertex_count; (void)mesh; (void)mesh_count; (void)mode;
+    return 1;
+}

@@ -1,4 +1,3 @@
-using SmartUIFramework.Tasks;
 using System.Windows.Forms;
 
 namespace SmartUIFramework.Animations

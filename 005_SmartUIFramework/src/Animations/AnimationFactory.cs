@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using SmartUIFramework.Animations.Presets;
 using SmartUIFramework.UI;
-using SmartFramework.Extensions;
 
 namespace SmartUIFramework.Animations
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using SmartUIFramework.Misc;
 
 namespace SmartUIFramework.Imaging
 {

@@ -571,7 +571,7 @@ namespace SmartUIFramework.Imaging
             }
         }
 
-        public float GetDPIFactor(float designTimeDPI) {
+        public float GetDPIFactor(float designTimeDPI = 192f) {
             // DPI 192 against a design DPI of 96 gives 2.0. A designTimeDPI of 0 yields infinity,
             // not an exception.
             return (float)DPI / designTimeDPI;

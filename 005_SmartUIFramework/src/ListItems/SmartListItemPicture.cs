@@ -1,7 +1,6 @@
 #region Using Directives
 using System;
 using System.Drawing;
-using SmartFramework.Diagnostics;
 using SmartUIFramework.Imaging;
 using SmartUIFramework.UI;
 using System.Windows.Forms;

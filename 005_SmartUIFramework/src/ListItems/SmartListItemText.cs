@@ -3,7 +3,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SmartFramework.Diagnostics;
 using SmartUIFramework.Imaging;
 using SmartUIFramework.UI;
 using SmartUIFramework.UI.Style;

@@ -76,6 +76,7 @@ namespace SmartUIFramework.UI
         public SmartAnimation(ImageContainer animationStrip, int frameWidth)
             : this()
         {
+            this.frameWidth = frameWidth;
             frameCount = animationStrip.Width / frameWidth;
             animation = animationStrip;
         }
@@ -85,6 +86,7 @@ namespace SmartUIFramework.UI
             ImagingHelper.Instance.RecreateDoubleBuffer(this);
 
             FPS = 20;
+            SetStyle(System.Windows.Forms.ControlStyles.SupportsTransparentBackColor, true);
             BackColor = System.Drawing.Color.Transparent;
 
             // Subscribes to the shared tick for the life of the control.
@@ -111,6 +113,12 @@ namespace SmartUIFramework.UI
             // Releases the buffer created in the constructor before base disposal.
             ImagingHelper.Instance.ReleaseDoubleBuffer(this);
             base.Dispose(disposing);
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            ImagingHelper.Instance.RecreateDoubleBuffer(this);
+            base.OnResize(e);
         }
 
         protected override void OnPaintBackground(System.Windows.Forms.PaintEventArgs e)

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SmartUIFramework.Imaging;
-using SmartUIFramework.UI.Private;
 using SmartUIFramework.UI.Style;
 using SmartUIFramework.UI.Style.Controls;
 using SmartFramework.Phone;

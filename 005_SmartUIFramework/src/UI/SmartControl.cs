@@ -1,4 +1,3 @@
-using SmartFramework.Device;
 using System.Windows.Forms;
 using System.Drawing;
 using SmartUIFramework.UI.Style;

@@ -8,7 +8,6 @@ using SmartUIFramework.Animations;
 using SmartUIFramework.Animations.Presets;
 using System.Collections.Generic;
 
-using SmartFramework.Extensions;
 using SmartFramework.Phone;
 
 namespace SmartUIFramework.UI

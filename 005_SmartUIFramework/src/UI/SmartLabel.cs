@@ -33,6 +33,7 @@ namespace SmartUIFramework.UI
             DrawBackground(style.BackgroundStyle, ClientRectangle);
             DrawString(Text, style.TextStyle, ClientRectangle);
             DrawBorder(style.BorderStyle, ClientRectangle);
+            ImagingHelper.Instance.PaintDoubleBuffer(this, e.Graphics);
 
             base.OnPaint(e);
         }

@@ -407,6 +407,8 @@ namespace SmartUIFramework.UI
         /// <param name="e"></param>
         private void imageHolder_MouseMove(object sender, MouseEventArgs e)
         {
+            // A mouse moving with no button held is no touch: only a drag scrolls.
+            if (e.Button == MouseButtons.None) return;
             //initialize values
             lastTouch = currentTouch;
             currentTouch = ListDirection == ListDirection.Vertical ? PointToClient(Control.MousePosition).Y : PointToClient(Control.MousePosition).X;            if (!mouseUpWasSent && Math.Abs(initialTouch-currentTouch )> style.ClickThreshold && currentItemClickedOn != null)

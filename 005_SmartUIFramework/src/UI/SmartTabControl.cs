@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Microsoft.WindowsCE.Forms;
 using SmartFramework;
-using SmartFramework.FileServices;
 using SmartFramework.Phone;
 using SmartUIFramework.Imaging;
 using SmartUIFramework.UI.Style;
@@ -208,6 +207,7 @@ namespace SmartUIFramework.UI
 
         void SlidingBarSelection_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            if (e.Button == System.Windows.Forms.MouseButtons.None) return;
             currentTouch = base.PointToClient(System.Windows.Forms.Control.MousePosition).X;
 
             SlidingBarSelection.Left += currentTouch - lastTouch;

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using SmartFramework.UI;
-using SmartFramework.Device; 
 
 namespace SmartUIFramework.UI
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SmartFramework.UI;
 
 namespace SmartUIFramework.Animations.Presets
 {

@@ -9,6 +9,9 @@ namespace SmartUIFramework.Imaging.Native
     /// </summary>
     public class NativeFunctions
     {
+        public const int SRCCOPY = 0x00CC0020;
+        public const byte AC_SRC_OVER = 0;
+
         #region "Coredll.dll"
         /// <summary>
         /// AlphaBlend Function

@@ -31,7 +31,7 @@ namespace SmartUIFramework.UI.Dialogs
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.LeftMenu = new System.Windows.Forms.MenuItem();
             this.RightMenu = new System.Windows.Forms.MenuItem();
-            this.smartCaleder1 = new SmartUIFramework.UI.Dialogs.SmartCalender();
+            this.smartCaleder1 = new SmartUIFramework.UI.SmartCalender();
             this.SuspendLayout();
             // 
             // mainMenu1
@@ -76,6 +76,6 @@ namespace SmartUIFramework.UI.Dialogs
         private System.Windows.Forms.MainMenu mainMenu1;
         private System.Windows.Forms.MenuItem LeftMenu;
         private System.Windows.Forms.MenuItem RightMenu;
-        private SmartUIFramework.UI.Dialogs.SmartCalender smartCaleder1;
+        private SmartUIFramework.UI.SmartCalender smartCaleder1;
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using SmartUIFramework.UI.Controls;
 
 namespace SmartUIFramework.UI.Dialogs
 {

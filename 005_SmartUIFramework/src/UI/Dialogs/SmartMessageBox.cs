@@ -5,14 +5,10 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using SmartFramework.Display;
 using SmartUIFramework.Animations;
 using SmartUIFramework.Animations.Presets;
-using SmartUIFramework.FileSystem;
 using SmartUIFramework.Imaging;
 using SmartUIFramework.Imaging.Native;
-using SmartUIFramework.Localization;
-using SmartUIFramework.Symbology;
 using Microsoft.WindowsCE.Forms; 
 
 namespace SmartUIFramework.UI.Dialogs
@@ -264,8 +260,8 @@ namespace SmartUIFramework.UI.Dialogs
             string title,
             string text,
             string left,
-            string right,
-            string DontShowMeAgin)
+            string right = null,
+            string DontShowMeAgin = null)
         {
             return
                 Show(new MessageBoxParams()
@@ -495,8 +491,8 @@ namespace SmartUIFramework.UI.Dialogs
 
         private void mnuLeft_Click(object sender, EventArgs e)
         {
-            SetResult(DialogBoxButton.Left);
-            Close();
+            if (SetResult(DialogBoxButton.Left))
+                Close();
         }
 
         /// <summary>
@@ -594,8 +590,8 @@ namespace SmartUIFramework.UI.Dialogs
 
         private void mnuRight_Click(object sender, EventArgs e)
         {
-            SetResult(DialogBoxButton.Right);
-            Close();
+            if (SetResult(DialogBoxButton.Right))
+                Close();
         }
     }
 }

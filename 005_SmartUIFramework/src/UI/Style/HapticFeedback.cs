@@ -7,6 +7,7 @@ namespace SmartUIFramework.UI.Style
     {
         Always,
         Partly,
-        Never
+        Never,
+        MakeSound
     }
 }

@@ -16,7 +16,7 @@ namespace SmartUIFramework.UI.Style
         /// <summary>
         /// This overload sets single-line text with an explicit alignment.
         /// </summary>
-        public TextStyle(Margin Padding, Alignment TextAlignment, Font Font, Brush Brush, TextCase tCase)
+        public TextStyle(Margin Padding, Alignment TextAlignment, Font Font, Brush Brush, TextCase tCase = TextCase.NotSpecified)
         {
             this.Padding = Padding;
             this.TextAlignment = TextAlignment;

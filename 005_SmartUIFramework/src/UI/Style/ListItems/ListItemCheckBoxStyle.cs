@@ -1,4 +1,3 @@
-using SmartUIFramework.UI.Utility;
 
 namespace SmartUIFramework.UI.Style.ListItems
 {
