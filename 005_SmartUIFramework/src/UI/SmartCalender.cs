@@ -364,8 +364,10 @@ namespace SmartUIFramework.UI
 
         protected override void OnResize(EventArgs e)
         {
-            this.Recreate();
+            // The docked image box takes the new size in the base call, and the cells are laid
+            // out from its size.
             base.OnResize(e);
+            this.Recreate();
         }
 
         public override void ChangeStyle(ElementStyle newStyle)

@@ -1,0 +1,394 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SmartUIFramework;
+using SmartUIFramework.Imaging;
+using SmartUIFramework.ListItems;
+using SmartUIFramework.UI;
+using SmartUIFramework.UI.Dialogs;
+using SmartUIFramework.UI.Style;
+using SmartUIFramework.UI.Style.Presets;
+using Xunit;
+
+static class Find
+{
+    public static IEnumerable<Control> All(Control parent)
+    {
+        foreach (Control child in parent.Controls)
+        {
+            yield return child;
+            foreach (Control grandChild in All(child))
+                yield return grandChild;
+        }
+    }
+
+    public static T One<T>(Control parent, Func<T, bool> match = null) where T : Control
+    {
+        return Ui.Run(() => All(parent).OfType<T>().First(c => match == null || match(c)));
+    }
+
+    public static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    /// <summary>Where the item starts in its list.</summary>
+    public static int Position(SmartListItemBase item)
+    {
+        return (int)typeof(SmartListItemBase).GetProperty("Position", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item, null);
+    }
+
+    public static Point Middle(Control control)
+    {
+        return Ui.Run(() => new Point(control.Width / 2, control.Height / 2));
+    }
+}
+
+public class MessageBoxTests
+{
+    static MessageBoxResult Answer(Func<MessageBoxResult> show, Action<SmartMessageBox> answer)
+    {
+        IAsyncResult started = Ui.Begin(show);
+        answer(Ui.Dialog<SmartMessageBox>());
+        return Ui.End<MessageBoxResult>(started);
+    }
+
+    [Fact]
+    public void ANormalBoxTellsTheButtonAndDontAskMeAgain()
+    {
+        var result = Answer(() => SmartMessageBox.Show("Title", "Go on?", "Yes", "No", "Don't ask me again"), box =>
+        {
+            CheckBox dontAsk = Find.One<CheckBox>(box);
+            Ui.Tap(dontAsk, new Point(6, Find.Middle(dontAsk).Y));
+            Ui.Press(box, 0);
+        });
+        Assert.Equal(DialogBoxButton.Left, result.ClickedButton);
+        Assert.True(result.DontAskMeAgain);
+
+        result = Answer(() => SmartMessageBox.Show("Title", "Go on?", "Yes"), box => Ui.Press(box, 0));
+        Assert.Equal(DialogBoxButton.Left, result.ClickedButton);
+        Assert.False(result.DontAskMeAgain);
+    }
+
+    [Fact]
+    public void ARadioBoxTellsTheCheckedRadio()
+    {
+        var result = Answer(() => SmartMessageBox.ShowRadios("Title", "Colour", "OK", "Cancel", null, "green",
+            new KeyValuePair<object, string>("red", "Red"), new KeyValuePair<object, string>("green", "Green")), box =>
+        {
+            RadioButton red = Find.One<RadioButton>(box, r => r.Text == "Red");
+            Ui.Tap(red, new Point(6, Find.Middle(red).Y));
+            Ui.Press(box, 1);
+        });
+        Assert.Equal(DialogBoxButton.Right, result.ClickedButton);
+        Assert.Equal("red", result.CheckedRadio);
+    }
+
+    [Fact]
+    public void ACheckBoxBoxTellsTheTickedBoxes()
+    {
+        var result = Answer(() => SmartMessageBox.ShowCheckBoxes("Title", "Toppings", "OK", "Cancel", null,
+            new[] { new KeyValuePair<object, string>("cheese", "Cheese"), new KeyValuePair<object, string>("ham", "Ham") },
+            new[] { true, false }), box =>
+        {
+            CheckBox ham = Find.One<CheckBox>(box, c => c.Text == "Ham");
+            Ui.Tap(ham, new Point(6, Find.Middle(ham).Y));
+            Ui.Press(box, 0);
+        });
+        Assert.Equal(new object[] { "cheese", "ham" }, result.CheckedCheckBoxes.OrderBy(o => o));
+    }
+
+    [Fact]
+    public void ATextBoxTellsWhatWasTyped()
+    {
+        var result = Answer(() => SmartMessageBox.ShowInput("Title", "Name", "OK", "Cancel", null, "Anna"), box =>
+        {
+            TextBox input = Find.One<TextBox>(box);
+            Ui.Tap(input, Find.Middle(input));
+            Ui.Run(() => input.SelectAll());
+            Ui.Type("Bob");
+            Ui.WaitFor(() => input.Text == "Bob");
+            Ui.Press(box, 0);
+        });
+        Assert.Equal("Bob", result.TextInputResult);
+    }
+
+    [Fact]
+    public void ANumericBoxRefusesTextThatIsNoNumber()
+    {
+        var result = Answer(() => SmartMessageBox.ShowInput("Title", "How many?", "OK", "Cancel", null, 3.0), box =>
+        {
+            TextBox input = Find.One<TextBox>(box);
+            Ui.Run(() => input.Text = "many");
+            Ui.Press(box, 0);
+            System.Threading.Thread.Sleep(800);
+            Assert.True(Ui.Run(() => Application.OpenForms.OfType<SmartMessageBox>().Contains(box)));
+            Ui.Run(() => input.Text = "4");
+            Ui.Press(box, 0);
+        });
+        Assert.Equal(4.0, result.NumericInputResult);
+    }
+}
+
+public class PickerTests
+{
+    [Fact]
+    public void TheDatePickerFollowsTheCalendarIntoTheNextMonth()
+    {
+        IAsyncResult started = Ui.Begin(() => SmartDatePicker.Show("Date", "OK", "Cancel", new DateTime(2026, 12, 31)));
+        SmartDatePicker picker = Ui.Dialog<SmartDatePicker>();
+        SmartCalender calendar = Find.One<SmartCalender>(picker);
+        Rectangle next = Ui.Run(() => Find.Field<Rectangle>(calendar, "rightArrowRect"));
+        Ui.Tap(calendar, new Point(next.X + next.Width / 2, next.Y + next.Height / 2));
+        Ui.WaitFor(() => calendar.SelectedDate.Month == 1);
+        Ui.Press(picker, 0);
+        var result = Ui.End<SmartDateTimePickerResult>(started);
+        Assert.Equal(DialogBoxButton.Left, result.PressedButton);
+        Assert.Equal(new DateTime(2027, 1, 31), result.Date);
+    }
+
+    [Fact]
+    public void TheTimePickerGivesBackTheTimeItShows()
+    {
+        IAsyncResult started = Ui.Begin(() => SmartTimePicker.Show("Time", "Wake up", "OK", "Cancel", new DateTime(2026, 12, 13, 7, 30, 0)));
+        Ui.Press(Ui.Dialog<SmartTimePicker>(), 0);
+        var result = Ui.End<SmartDateTimePickerResult>(started);
+        Assert.Equal(new TimeSpan(7, 30, 0), result.Date.TimeOfDay);
+    }
+
+    [Fact]
+    public void TheFileBrowserGivesTheFolderOrTheFileTapped()
+    {
+        string dir = Programs.TempDir();
+        Directory.CreateDirectory(Path.Combine(dir, "inner"));
+        File.WriteAllText(Path.Combine(dir, "notes.txt"), "");
+        File.WriteAllText(Path.Combine(dir, "skip.doc"), "");
+
+        Assert.Equal(Path.Combine(dir, "inner"), Browse(() => FileBrowserDialog.ShowDialog(dir, false), "inner", new[] { "inner" }));
+        Assert.Equal(Path.Combine(dir, "notes.txt"), Browse(() => FileBrowserDialog.ShowDialog(dir, false, "*.txt|*.png"), "notes.txt", new[] { "inner", "notes.txt" }));
+        Directory.Delete(dir, true);
+    }
+
+    static string Browse(Func<string> show, string tap, string[] listed)
+    {
+        IAsyncResult started = Ui.Begin(show);
+        FileBrowserDialog dialog = Ui.Dialog<FileBrowserDialog>();
+        SmartList list = Find.One<SmartList>(dialog);
+        List<SmartListItemBase> items = Ui.Run(() => Find.Field<List<SmartListItemBase>>(list, "Items"));
+        Assert.Equal(listed, Ui.Run(() => items.OfType<SmartListItemPictureLabel>().Select(i => i.Text).ToArray()));
+        SmartListItemBase item = Ui.Run(() => items.OfType<SmartListItemPictureLabel>().First(i => i.Text == tap));
+        Ui.Tap(list, Ui.Run(() => new Point(40, Find.Position(item) + item.Size / 2)));
+        Ui.Press(dialog, 0);
+        return Ui.End<string>(started);
+    }
+}
+
+public class ControlTests
+{
+    static T Show<T>(Func<T> create, Size size) where T : Control
+    {
+        Form form = null;
+        T shown = Ui.Run(() =>
+        {
+            form = new Form { ClientSize = size, StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) };
+            T control = create();
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            form.Show();
+            return control;
+        });
+        Ui.WaitFor(() => Form.ActiveForm == form);
+        System.Threading.Thread.Sleep(500);
+        return shown;
+    }
+
+    static void Close(Control control)
+    {
+        Ui.Run(() => control.FindForm().Close());
+    }
+
+    [Fact]
+    public void AListAddsRemovesAndSnapsItsItems()
+    {
+        var labels = new List<SmartListItemLabel>();
+        var clicked = new List<string>();
+        SmartList list = Show(() =>
+        {
+            var l = new SmartList { SnapItems = true };
+            for (int i = 0; i < 40; i++)
+            {
+                var label = new SmartListItemLabel { Text = "item " + i, SecondaryText = "", Clickable = true };
+                label.Click += (s, e) => clicked.Add(((SmartListItemLabel)s).Text);
+                labels.Add(label);
+                l.AddItem(label);
+            }
+            return l;
+        }, new Size(300, 400));
+        int size = labels[0].Size;
+        Ui.Run(() => list.RemoveItem(labels[1]));
+        Assert.Equal(39, Ui.Run(() => list.ItemCount));
+        Assert.Equal(size, Ui.Run(() => Find.Position(labels[2])));
+        Assert.Equal(1, Ui.Run(() => list.GetIndexOf(labels[2])));
+
+        Ui.Tap(list, new Point(50, size + size / 2));
+        Assert.Equal(new[] { "item 2" }, clicked);
+
+        // A swipe that stops anywhere leaves the list snapped onto the start of an item.
+        Ui.Drag(list, new Point(50, 350), new Point(50, 350 - size * 3 / 2 - 3));
+        Ui.WaitFor(() => !Find.Field<bool>(list, "animate"), 5000);
+        float position = Ui.Run(() => Find.Field<float>(list, "currentPosition"));
+        Assert.True(position < 0);
+        Assert.Equal(0, (int)position % size);
+        Close(list);
+    }
+
+    [Fact]
+    public void ATabControlChangesPagesUnlessTheChangeIsCancelled()
+    {
+        var pages = new List<SmartTabPage>();
+        bool cancel = false;
+        SmartTabControl tabs = Show(() =>
+        {
+            var t = new SmartTabControl();
+            foreach (Color colour in new[] { Color.Red, Color.Green })
+            {
+                var bitmap = new Bitmap(20, 20);
+                using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(colour);
+                var page = new SmartTabPage { SmallIcon = new ImageContainer(bitmap), BigIcon = new ImageContainer(bitmap), SelectedSmallIcon = new ImageContainer(bitmap) };
+                pages.Add(page);
+                t.Pages.Add(page);
+            }
+            t.TabPageChanged += (s, e) => e.Cancel = cancel;
+            return t;
+        }, new Size(300, 300));
+        Ui.Run(() => tabs.SelectedTabPage = pages[1]);
+        Assert.Same(pages[1], Ui.Run(() => tabs.SelectedTabPage));
+        Assert.Equal(1, Ui.Run(() => tabs.SelectedTabPageIndex));
+        cancel = true;
+        Ui.Run(() => tabs.SelectedTabPage = pages[0]);
+        Assert.Same(pages[1], Ui.Run(() => tabs.SelectedTabPage));
+        Assert.True(Ui.Run(() => pages[1].Visible && pages[1].Parent == tabs));
+        Close(tabs);
+    }
+
+    [Fact]
+    public void ALabelPaintsItsText()
+    {
+        SmartLabel label = Show(() => new SmartLabel { Text = "Hello there" }, new Size(200, 40));
+        Ui.WaitFor(() => ImagingHelper.Instance.DoubleBufferExists(label));
+        Bitmap shot = Ui.Run(() =>
+        {
+            var bitmap = new Bitmap(label.Width, label.Height);
+            label.DrawToBitmap(bitmap, new Rectangle(0, 0, label.Width, label.Height));
+            return bitmap;
+        });
+        Color background = shot.GetPixel(0, 0);
+        Assert.True(Pixels(shot, c => c != background) > 20);
+        Close(label);
+    }
+
+    [Fact]
+    public void AnAnimationStepsThroughItsFrames()
+    {
+        var strip = new Bitmap(64, 8);
+        using (Graphics g = Graphics.FromImage(strip))
+        {
+            g.FillRectangle(Brushes.Red, 0, 0, 32, 8);
+            g.FillRectangle(Brushes.Blue, 32, 0, 32, 8);
+        }
+        SmartAnimation animation = Show(() => new SmartAnimation(new ImageContainer(strip), 32) { EnableAnimation = true, FPS = 20 }, new Size(32, 8));
+        var seen = new List<Color>();
+        Ui.WaitFor(() =>
+        {
+            seen.Add(ImagingHelper.Instance.GetDoubleBuffer(animation).GetPixel(16, 4));
+            return seen.Any(c => c.R > c.B) && seen.Any(c => c.B > c.R);
+        }, 5000);
+        Close(animation);
+    }
+
+    static int Pixels(Bitmap bitmap, Func<Color, bool> match)
+    {
+        int count = 0;
+        for (int x = 0; x < bitmap.Width; x++)
+            for (int y = 0; y < bitmap.Height; y++)
+                if (match(bitmap.GetPixel(x, y))) count++;
+        return count;
+    }
+}
+
+public class ImagingTests
+{
+    [Fact]
+    public void ImagesAreScaledFromTheirDesignDpi()
+    {
+        Assert.Equal(96f, ImagingHelper.Instance.DPI);
+        ImageContainer image = ResourceManager.Instance.LoadImage(typeof(SMFStyle).Assembly, "SmartUIFramework.Resources.checkBox.png", true, 192f);
+        Assert.Equal(new Size(24, 24), new Size(image.Width, image.Height));
+        image = ResourceManager.Instance.LoadImage(typeof(SMFStyle).Assembly, "SmartUIFramework.Resources.checkBox.png", true, 96f);
+        Assert.Equal(48, image.Width);
+        Assert.Throws<ArgumentException>(() => ResourceManager.Instance.LoadImage(typeof(SMFStyle).Assembly, "SmartUIFramework.Resources.none.png", true, 96f));
+        Assert.Equal(1.5f, ResourceManager.Instance.CreatePen(Color.Red, 3, System.Drawing.Drawing2D.DashStyle.Solid, 192f).Width);
+    }
+
+    [Fact]
+    public void BothStylePresetsBuild()
+    {
+        foreach (UIStyle style in new[] { SMFStyle.UIStyle, MetroStyle.UIStyle })
+        {
+            Assert.NotNull(style.ListItemLabelStyle.PrimaryTextStyle);
+            Assert.True(style.ListItemPictureLabelStyle.PictureMargin.Left > 0);
+            Assert.True(style.ListItemLabelStyle.BackgroundStyle.PreferedHeight > 0);
+        }
+    }
+
+    [Fact]
+    public void TextIsAlignedInItsRectangle()
+    {
+        Font font = ResourceManager.Instance.CreateFont(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
+        Rectangle left = Ink(font, Alignment.TopLeft), centre = Ink(font, Alignment.MiddleCenter), right = Ink(font, Alignment.BottomRight);
+        Assert.True(left.Left < 10 && left.Top < 10);
+        Assert.InRange(centre.Left + centre.Width / 2, 140, 160);
+        Assert.InRange(centre.Top + centre.Height / 2, 40, 60);
+        Assert.True(right.Right > 290 && right.Bottom > 90);
+        Assert.Equal(left.Size, centre.Size);
+    }
+
+    static Rectangle Ink(Font font, Alignment alignment)
+    {
+        using (var bitmap = new Bitmap(300, 100))
+        {
+            using (Graphics g = Graphics.FromImage(bitmap))
+                ImagingHelper.Instance.DrawString(g, font, "Text", new Rectangle(0, 0, 300, 100), Margin.Empty, Brushes.Black, alignment);
+            int minX = 300, minY = 100, maxX = 0, maxY = 0;
+            for (int x = 0; x < 300; x++)
+                for (int y = 0; y < 100; y++)
+                    if (bitmap.GetPixel(x, y).A > 100)
+                    {
+                        minX = Math.Min(minX, x); maxX = Math.Max(maxX, x);
+                        minY = Math.Min(minY, y); maxY = Math.Max(maxY, y);
+                    }
+            return Rectangle.FromLTRB(minX, minY, maxX + 1, maxY + 1);
+        }
+    }
+
+    [Fact]
+    public void ADoubleBufferFollowsItsControl()
+    {
+        var control = new Control { Size = new Size(40, 30) };
+        Graphics g = ImagingHelper.Instance.RecreateDoubleBuffer(control);
+        g.Clear(Color.Red);
+        var target = new Bitmap(40, 30);
+        using (Graphics t = Graphics.FromImage(target))
+            ImagingHelper.Instance.PaintDoubleBuffer(control, t);
+        Assert.Equal(Color.Red.ToArgb(), target.GetPixel(39, 29).ToArgb());
+        control.Size = new Size(80, 60);
+        ImagingHelper.Instance.RecreateDoubleBuffer(control);
+        Assert.Equal(new Size(80, 60), ImagingHelper.Instance.GetDoubleBuffer(control).Size);
+        ImagingHelper.Instance.ReleaseDoubleBuffer(control);
+        Assert.False(ImagingHelper.Instance.DoubleBufferExists(control));
+    }
+}
