@@ -38,7 +38,7 @@ namespace SmartEndKey
 
 			// SmartUIFramework style
 			AppHelper.Style = SMFStyle.UIStyle;
-			AppHelper.Style.ListItemPictureStyle.NormalBorder = AppHelper.Style.ListItemPictureStyle.PressedBorder = new BorderStyle();
+			AppHelper.Style.ListItemPictureStyle.NormalBorder = AppHelper.Style.ListItemPictureStyle.PressedBorder = new SmartUIFramework.UI.Style.BorderStyle();
 			#endregion
 
 			// Run main window

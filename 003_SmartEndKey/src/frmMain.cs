@@ -17,6 +17,7 @@ using SmartUIFramework.UI.Dialogs;
 using SmartFramework.Phone;
 using SmartUIFramework.Animations.Presets;
 using SmartUIFramework.ListItems;
+using PowerState = SmartFramework.Phone.PowerState;
 
 namespace SmartEndKey
 {
@@ -101,7 +102,7 @@ namespace SmartEndKey
             float maxHeight = timeHeight + 20 * ImagingHelper.Instance.GetDPIFactor(192f) + battery.Height;
             ImagingHelper.Instance.DrawString(g, font, time,
                 new Rectangle(0, (int)(ClientSize.Height / 2.0f - maxHeight / 2), ClientSize.Width, (int)timeHeight),
-                Margin.Empty, ResourceManager.Instance.CreateBrush(Color.White), Alignment.Center);
+                SmartUIFramework.Margin.Empty, ResourceManager.Instance.CreateBrush(Color.White), Alignment.MiddleCenter);
             #endregion
 
             #region DrawBattery
@@ -155,7 +156,7 @@ namespace SmartEndKey
                 new Rectangle((int)(ClientSize.Width / 2.0f - battery.Width / 2f),
                               (int)(ClientSize.Height / 2.0f - maxHeight / 2 + timeHeight + 20 + battery.Height + 5),
                               battery.Width, battery.Height),
-                              Margin.Empty, ResourceManager.Instance.CreateBrush(colorToUse), Alignment.Center);
+                              SmartUIFramework.Margin.Empty, ResourceManager.Instance.CreateBrush(colorToUse), Alignment.MiddleCenter);
             #endregion
 
             g.Dispose();
@@ -332,6 +333,12 @@ namespace SmartEndKey
 
         private void ShowError(string error)
         {
+            // Called from the worker threads; the dialog belongs to the UI thread, as ShowTimeout's does.
+            if (InvokeRequired)
+            {
+                Invoke(new Action<string>(ShowError), error);
+                return;
+            }
             bool oldDialogIsShown = InternalDialogIsShown;
             InternalDialogIsShown = true;
             SmartUIFramework.UI.Dialogs.SmartMessageBox.Show("SmartEndKey - Error",
@@ -419,7 +426,7 @@ namespace SmartEndKey
         private void LoadTasks()
         {
             taskList.ShowScrollIndicator = false;
-            taskList.ListDirection = SmartUIFramework.UI.ListDirection.Backwards;
+            taskList.ListDirection = SmartUIFramework.UI.ListDirection.Horzontal;
             taskList.EnterSetupMode();
 
             taskList.Clear(); //clear
@@ -517,7 +524,7 @@ namespace SmartEndKey
             InternalDialogIsShown = true;
             MessageBoxResult res = SmartMessageBox.Show("SmartEndKey", GlobalizationManager.Instance.GetEntry("AskForCloseAll"),
                                                 GlobalizationManager.Instance.GetEntry("OK"), GlobalizationManager.Instance.GetEntry("Cancel"));
-            if (res.ClickedButton == DialogBoxButton.LeftButton)
+            if (res.ClickedButton == DialogBoxButton.Left)
             {
                 shouldStart = true;
             }
@@ -718,7 +725,7 @@ namespace SmartEndKey
 
             shortcutList.EnterSetupMode();
             shortcutList.ShowScrollIndicator = false;
-            shortcutList.ListDirection = SmartUIFramework.UI.ListDirection.Backwards;
+            shortcutList.ListDirection = SmartUIFramework.UI.ListDirection.Horzontal;
             shortcutList.Clear();
             List<SmartListItemPicture> needToAdd = new List<SmartListItemPicture>();
             if (!Program.Settings.InvisibleShortcuts.Contains("Bluetooth") &&
@@ -974,7 +981,7 @@ namespace SmartEndKey
 
             InternalDialogIsShown = true;
             if (SmartMessageBox.Show(title, title + "\n" + GlobalizationManager.Instance.GetEntry("AskForKill"),
-                GlobalizationManager.Instance.GetEntry("OK"), GlobalizationManager.Instance.GetEntry("Cancel")).ClickedButton == DialogBoxButton.LeftButton)
+                GlobalizationManager.Instance.GetEntry("OK"), GlobalizationManager.Instance.GetEntry("Cancel")).ClickedButton == DialogBoxButton.Left)
             {
                 try
                 {
@@ -1189,11 +1196,11 @@ namespace SmartEndKey
             pAr.ShowDontAskMeAgin = "";
             pAr.Text = "To get support you either can send us a mail or visit our blog. Please select an option.\n\n\n";
             pAr.Title = "SmartEndKey - support";
-            pAr.Type = MessageBoxType.RadioButtons;
+            pAr.Type = MessageBoxType.Radio;
 
             MessageBoxResult res = SmartMessageBox.Show(pAr);
 
-            if (res.ClickedButton == DialogBoxButton.LeftButton)
+            if (res.ClickedButton == DialogBoxButton.Left)
             {
                 if (res.CheckedRadio.ToString() == "blog")
                 {

@@ -83,7 +83,7 @@ namespace SmartUIFramework.Animations
         /// Past the end of the duration the state will be set to AnimationState.Finished afterwards
         /// </summary>
         /// <param name="applyValue">Should the target value be applied or not</param>
-        public virtual void Finish(bool applyValue)
+        public virtual void Finish(bool applyValue = true)
         {
             state = AnimationState.Finished;
         }

@@ -16,7 +16,7 @@ namespace SmartUIFramework.Animations.Presets
 
         volatile bool applyDockStyle;
 
-        public YCoordAnimation(int startY, int endY, float duration, Control target, bool applyDockStyle)
+        public YCoordAnimation(int startY, int endY, float duration, Control target, bool applyDockStyle = false)
             : base(startY, endY, duration)
         {
             // The original dock is saved before it is cleared, so Finish can restore it.
@@ -44,7 +44,7 @@ namespace SmartUIFramework.Animations.Presets
             }
         }
 
-        public override void Finish(bool applyValue)
+        public override void Finish(bool applyValue = true)
         {
             // The saved docking is restored only when the end value is applied.
             if (applyValue && applyDockStyle)
