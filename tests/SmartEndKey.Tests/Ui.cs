@@ -36,6 +36,15 @@ static class Ui
         invoker = created;
     }
 
+    /// <summary>
+    /// Makes the UI thread's control the one the timing ticks go to again (a main window takes
+    /// that part while it lives).
+    /// </summary>
+    public static void ResetTiming()
+    {
+        TimingManager.ControlToInvokeOn = invoker;
+    }
+
     public static T Run<T>(Func<T> work)
     {
         return (T)invoker.Invoke(work);
