@@ -1287,7 +1287,9 @@ namespace SmartEndKey
         private void frmMain_Deactivate(object sender, EventArgs e)
         {
             isShown = false;
-            if (!InternalDialogIsShown)
+            // Hiding the window deactivates it too; that must not start a second close, whose exit
+            // would hide the window again when it comes back.
+            if (!InternalDialogIsShown && Visible)
                 Close();
         }
         private bool isShown = false;

@@ -117,6 +117,14 @@ BOOL SetForegroundWindow(HANDLE hwnd)
     Window w = window_of(d, hwnd), managed = 0, top = 0;
     if (w) top = top_level(d, w, &managed);
     if (top) {
+        /* A hidden window is shown first; the window manager activates only a mapped one. */
+        XWindowAttributes a;
+        XMapRaised(d, top);
+        XSync(d, False);
+        for (int i = 0; i < 100 && XGetWindowAttributes(d, managed, &a) && a.map_state != IsViewable; i++) {
+            usleep(10000);
+            XSync(d, False);
+        }
         XEvent e;
         memset(&e, 0, sizeof e);
         e.xclient.type = ClientMessage;
@@ -127,7 +135,7 @@ BOOL SetForegroundWindow(HANDLE hwnd)
         e.xclient.data.l[1] = CurrentTime;
         XSendEvent(d, DefaultRootWindow(d), False,
                    SubstructureRedirectMask | SubstructureNotifyMask, &e);
-        XMapRaised(d, top);
+        XRaiseWindow(d, top);
         XSetInputFocus(d, managed, RevertToParent, CurrentTime);
     }
     unlock_display();

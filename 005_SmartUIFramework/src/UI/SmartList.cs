@@ -318,8 +318,9 @@ namespace SmartUIFramework.UI
                 if (!bouncing)
                 {
 
-                    //!Check for maximum velocity of flick
-                    velocity = (currentTouch - initialTouch) * style.SpringConstant / (Environment.TickCount - ticksMouseDown);
+                    //!Check for maximum velocity of flick; a release in the same tick as the press
+                    //!counts as one tick, so the division never yields NaN.
+                    velocity = (currentTouch - initialTouch) * style.SpringConstant / Math.Max(1, Environment.TickCount - ticksMouseDown);
                     velocity = Math.Sign(velocity) * Math.Min(style.MaxVelocity, Math.Abs(velocity));
                 }
                     // Also starts the bounce animation when the list was released out of range.
