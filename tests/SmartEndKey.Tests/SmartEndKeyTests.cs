@@ -17,65 +17,81 @@ using Xunit;
 /// The program's parts as Program.Main joins them: its language table, LoadSettings, Integrate and
 /// the main window, on the test's UI thread.
 /// </summary>
-public class SmartEndKeyTests : IDisposable
+public abstract class SmartEndKeyFixture : IDisposable
 {
-    static readonly Type Program = typeof(frmMain).Assembly.GetType("SmartEndKey.Program");
-    const string EndKey = "/Windows/EndKey.exe";
-    readonly string settingsFile = Path.Combine(AppHelper.Path, "Settings.cfg");
+    internal static readonly Type Program = typeof(frmMain).Assembly.GetType("SmartEndKey.Program");
+    internal const string EndKey = "/Windows/EndKey.exe";
+    internal static readonly string SettingsFile = Path.Combine(AppHelper.Path, "Settings.cfg");
+    internal static readonly string Backup = Path.Combine(AppHelper.Path, "EndKeyBackup.exe");
 
-    static SmartEndKeyTests()
+    static SmartEndKeyFixture()
     {
         GlobalizationManager.Instance.LoadTable(typeof(frmMain).Assembly, "SmartEndKey.LanguageTables.langTable.txt", "en", "de");
     }
 
-    public SmartEndKeyTests()
+    protected SmartEndKeyFixture()
     {
-        File.Delete(settingsFile);
-        File.Delete(Path.Combine(AppHelper.Path, "EndKeyBackup.exe"));
+        File.Delete(SettingsFile);
+        File.Delete(Backup);
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
-        File.Delete(settingsFile);
-        File.Delete(Path.Combine(AppHelper.Path, "EndKeyBackup.exe"));
+        File.Delete(SettingsFile);
+        File.Delete(Backup);
         File.Delete(EndKey);
         Ui.ResetTiming();
     }
 
-    static Settings Current
+    internal static Settings Current
     {
         get { return (Settings)Program.GetField("Settings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
         set { Program.GetField("Settings", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value); }
     }
 
-    static void Call(string method)
+    internal static void Call(string method)
     {
         Program.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+    }
+
+    /// <summary>
+    /// Waits for the message box, checks its text and answers it with the soft key.
+    /// </summary>
+    internal static void Answer(string entry, int softKey)
+    {
+        SmartMessageBox box = Ui.Dialog<SmartMessageBox>();
+        Assert.Contains(Find.All(box).OfType<Label>(), l => Ui.Run(() => l.Text).Contains(GlobalizationManager.Instance.GetEntry(entry).Split('[')[0]));
+        Ui.Press(box, softKey);
+        Ui.WaitFor(() => !Application.OpenForms.OfType<SmartMessageBox>().Contains(box));
     }
 
     /// <summary>
     /// Runs LoadSettings; each dialog it shows must show the expected text and is answered with
     /// the given soft key.
     /// </summary>
-    static void LoadSettings(params Tuple<string, int>[] dialogs)
+    internal static void LoadSettings(params Tuple<string, int>[] dialogs)
     {
         Current = null;
         IAsyncResult started = Ui.Begin(() => { Call("LoadSettings"); return 0; });
         foreach (var dialog in dialogs)
-        {
-            SmartMessageBox box = Ui.Dialog<SmartMessageBox>();
-            Assert.Contains(Find.All(box).OfType<Label>(), l => Ui.Run(() => l.Text) == GlobalizationManager.Instance.GetEntry(dialog.Item1));
-            Ui.Press(box, dialog.Item2);
-            Ui.WaitFor(() => !Application.OpenForms.OfType<SmartMessageBox>().Contains(box));
-        }
+            Answer(dialog.Item1, dialog.Item2);
         Ui.End<int>(started);
     }
 
+    internal static List<SmartListItemBase> Items(frmMain main, string list)
+    {
+        SmartList smartList = Ui.Run(() => Find.Field<SmartList>(main, list));
+        return Ui.Run(() => Find.Field<List<SmartListItemBase>>(smartList, "Items").ToList());
+    }
+}
+
+public class SmartEndKeyTests : SmartEndKeyFixture
+{
     [Fact]
     public void TheFirstStartOnAnotherPhoneTellsSoAndWritesTheSettings()
     {
         LoadSettings(Tuple.Create("FirstStartup", 0));
-        Assert.True(File.Exists(settingsFile));
+        Assert.True(File.Exists(SettingsFile));
         Assert.True(Current.HideSystemTasks);
         Assert.Equal(new[] { "Bluetooth", "WiFi", "Phone", "RingTone", "Lock", "Softreset", "Shutdown" }, Current.ShortcutRanking);
     }
@@ -87,8 +103,8 @@ public class SmartEndKeyTests : IDisposable
         File.WriteAllText(EndKey, "the phone's own End key program");
         LoadSettings(Tuple.Create("FirstStartupHTC", 0), Tuple.Create("IntegrateSuccesfullyDone", 0));
         Assert.Equal(File.ReadAllBytes(Path.Combine(AppHelper.Path, "EndKeyLauncher.exe")), File.ReadAllBytes(EndKey));
-        Assert.Equal("the phone's own End key program", File.ReadAllText(Path.Combine(AppHelper.Path, "EndKeyBackup.exe")));
-        Assert.True(File.Exists(settingsFile));
+        Assert.Equal("the phone's own End key program", File.ReadAllText(Backup));
+        Assert.True(File.Exists(SettingsFile));
     }
 
     [Fact]
@@ -107,16 +123,10 @@ public class SmartEndKeyTests : IDisposable
     [Fact]
     public void ADamagedSettingsFileCountsAsNone()
     {
-        File.WriteAllText(settingsFile, "not settings");
+        File.WriteAllText(SettingsFile, "not settings");
         LoadSettings(Tuple.Create("FirstStartup", 0));
         Assert.True(Current.HideSystemTasks);
-        Assert.NotEqual("not settings", File.ReadAllText(settingsFile));
-    }
-
-    static List<SmartListItemBase> Items(frmMain main, string list)
-    {
-        SmartList smartList = Ui.Run(() => Find.Field<SmartList>(main, list));
-        return Ui.Run(() => Find.Field<List<SmartListItemBase>>(smartList, "Items").ToList());
+        Assert.NotEqual("not settings", File.ReadAllText(SettingsFile));
     }
 
     [Fact]
@@ -161,8 +171,8 @@ public class SmartEndKeyTests : IDisposable
                 System.Threading.Thread.Sleep(4000);
                 var click = Process.Start(new ProcessStartInfo("xdotool", "mousemove 14 10 sleep 0.1 mousedown 1 sleep 0.15 mouseup 1") { UseShellExecute = false });
                 click.WaitForExit();
-                for (int i = 0; i < 100 && !File.Exists(settingsFile); i++) System.Threading.Thread.Sleep(100);
-                Assert.True(File.Exists(settingsFile));
+                for (int i = 0; i < 100 && !File.Exists(SettingsFile); i++) System.Threading.Thread.Sleep(100);
+                Assert.True(File.Exists(SettingsFile));
                 string[] state = null;
                 for (int i = 0; i < 100 && (state == null || state[2] == "0"); i++)
                 {

@@ -201,7 +201,7 @@ public class ControlTests
             form.Show();
             return control;
         });
-        Ui.WaitFor(() => Form.ActiveForm == form);
+        Ui.WaitFor(() => { form.Activate(); return Form.ActiveForm == form; });
         System.Threading.Thread.Sleep(500);
         return shown;
     }
