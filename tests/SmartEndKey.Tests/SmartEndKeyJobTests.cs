@@ -54,6 +54,8 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
 
     static void Dispose(frmMain main)
     {
+        // A close under way finishes first: its end stops the timing, which the next window needs.
+        Ui.WaitFor(() => !Find.Field<bool>(main, "isClosing"));
         // Hidden first, so that no redraw is scheduled for a window that is gone.
         Ui.Run(() => main.Hide());
         Thread.Sleep(500);

@@ -38,11 +38,12 @@ static class Ui
 
     /// <summary>
     /// Makes the UI thread's control the one the timing ticks go to again (a main window takes
-    /// that part while it lives).
+    /// that part while it lives, and stops the ticks when it hides).
     /// </summary>
     public static void ResetTiming()
     {
         TimingManager.ControlToInvokeOn = invoker;
+        TimingManager.Initialize();
     }
 
     public static T Run<T>(Func<T> work)
