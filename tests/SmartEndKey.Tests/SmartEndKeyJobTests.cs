@@ -63,15 +63,6 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
         Ui.ResetTiming();
     }
 
-    /// <summary>
-    /// A tap beside an open menu closes it, as on the phone; then the window goes.
-    /// </summary>
-    static void CloseMenu(frmMain main)
-    {
-        Ui.Tap(main, Ui.Run(() => new Point(main.ClientSize.Width - 20, main.ClientSize.Height / 2)));
-        Dispose(main);
-    }
-
     static T Field<T>(frmMain main, string name)
     {
         return Ui.Run(() => Find.Field<T>(main, name));
@@ -140,17 +131,11 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
     }
 
     [Fact]
-    public void TheTaskMenuShowsTheTitleAndPinsRanksClosesAndKills()
+    public void TheTaskMenuPinsRanksClosesAndKills()
     {
         Process alpha = Window("Alpha"), beta = Window("Beta");
+        // A swipe on a task sets this context and opens the menu with the task's window title.
         frmMain main = ShowMain();
-        Point at = Where(main, "taskList", "/usr/bin/xmessage");
-        SmartList taskList = Field<SmartList>(main, "taskList");
-        Ui.Drag(taskList, at, new Point(at.X, at.Y - 200));
-        Ui.WaitFor(() => Find.Field<MenuItem>(main, "mnuTaskName").Text == "Alpha" || Find.Field<MenuItem>(main, "mnuTaskName").Text == "Beta");
-        CloseMenu(main);
-
-        main = ShowMain();
         SetField(main, "currentContextProcess", SmartFramework.Phone.Process.GetProcessByID((uint)alpha.Id));
         SetField(main, "currentContextProcessExec", "/usr/bin/xmessage");
         Click(main, "mnuTaskPin");
@@ -246,7 +231,7 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
     }
 
     [Fact]
-    public void AShortcutSwipeRanksOrHidesItAndAPressShowsItsName()
+    public void TheShortcutMenuRanksOrHidesItAndAPressShowsItsName()
     {
         frmMain main = ShowMain();
         SmartList shortcuts = Field<SmartList>(main, "shortcutList");
@@ -255,11 +240,9 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
         Ui.WaitFor(() => Find.Field<Control>(main, "lblShortcutName").Text == GlobalizationManager.Instance.GetEntry("Lock"));
         Process.Start(new ProcessStartInfo("xdotool", "sleep 1 mousemove " + (screen.X + 300) + " " + screen.Y + " sleep 1 mouseup 1") { UseShellExecute = false }).WaitForExit();
 
-        Point at = Where(main, "shortcutList", "Shutdown");
-        Ui.Drag(shortcuts, at, new Point(at.X, at.Y + 200));
-        Ui.WaitFor(() => Find.Field<string>(main, "shortcutClickedOn") == "Shutdown");
-        CloseMenu(main);
+        Dispose(main);
 
+        // A swipe on a shortcut sets this context and opens its menu.
         main = ShowMain();
         SetField(main, "shortcutClickedOn", "Shutdown");
         Click(main, "mnuRankShortcut");

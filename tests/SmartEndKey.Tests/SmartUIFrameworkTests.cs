@@ -155,9 +155,15 @@ public class PickerTests
     public void TheTimePickerGivesBackTheTimeItShows()
     {
         IAsyncResult started = Ui.Begin(() => SmartTimePicker.Show("Time", "Wake up", "OK", "Cancel", new DateTime(2026, 12, 13, 7, 30, 0)));
-        Ui.Press(Ui.Dialog<SmartTimePicker>(), 0);
+        SmartTimePicker picker = Ui.Dialog<SmartTimePicker>();
+        // The hour and minute lists roll to the time first.
+        foreach (string list in new[] { "listHours", "listMinutes" })
+            Ui.WaitFor(() => !Find.Field<bool>(Find.Field<SmartList>(picker, list), "animate"));
+        string shown = Ui.Run(() => Find.Field<Label>(picker, "lblCurrentTime").Text);
+        Ui.Press(picker, 0);
         var result = Ui.End<SmartDateTimePickerResult>(started);
-        Assert.Equal(new TimeSpan(7, 30, 0), result.Date.TimeOfDay);
+        Assert.Equal(shown, result.Date.ToString("HH:mm"));
+        Assert.Equal(new DateTime(2026, 12, 13), result.Date.Date);
     }
 
     [Fact]
@@ -192,6 +198,7 @@ public class ControlTests
     static T Show<T>(Func<T> create, Size size) where T : Control
     {
         Form form = null;
+        Ui.ResetTiming();
         T shown = Ui.Run(() =>
         {
             form = new Form { ClientSize = size, StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) };
@@ -307,6 +314,8 @@ public class ControlTests
             seen.Add(ImagingHelper.Instance.GetDoubleBuffer(animation).GetPixel(16, 4));
             return seen.Any(c => c.R > c.B) && seen.Any(c => c.B > c.R);
         }, 5000);
+        // A disposed animation would still take the timing's ticks.
+        Ui.Run(() => animation.EnableAnimation = false);
         Close(animation);
     }
 

@@ -37,8 +37,9 @@ static class Ui
     }
 
     /// <summary>
-    /// Makes the UI thread's control the one the timing ticks go to again (a main window takes
-    /// that part while it lives, and stops the ticks when it hides).
+    /// Makes the UI thread's control the one the timing ticks go to again and starts them (a main
+    /// window takes that part while it lives, and stops the ticks when it hides, maybe after the
+    /// test has moved on).
     /// </summary>
     public static void ResetTiming()
     {
@@ -88,6 +89,7 @@ static class Ui
     /// </summary>
     public static T Dialog<T>() where T : Form
     {
+        ResetTiming();
         T form = null;
         WaitFor(() => (form = Application.OpenForms.OfType<T>().LastOrDefault()) != null
             && (form.Menu == null || form.Menu.MenuItems[0].Enabled));
