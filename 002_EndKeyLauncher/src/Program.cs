@@ -38,7 +38,9 @@ namespace EndKeyLauncher
                 }
                 else if (File.Exists(ap+"\\SmartEndKey.exe"))
                 {
-                    endkeypath=ap+"\\SmartEndKey.exe";
+                    // Joined with the system's own separator: the started program finds its
+                    // libraries in the folder that its path names.
+                    endkeypath=Path.Combine(ap,"SmartEndKey.exe");
                 }
                 if(pid!=0)
                 {

@@ -642,7 +642,7 @@ namespace SmartEndKey
         {
             if (taskNameAnim != null)
                 taskNameAnim.Finish();
-            else
+            if (!lblAppName.Visible)
             {
                 //reset it
                 lblAppName.Left = 0;
@@ -896,7 +896,7 @@ namespace SmartEndKey
         {
             if (shortcutNameAnim != null)
                 shortcutNameAnim.Finish();
-            else
+            if (!lblShortcutName.Visible)
             {
                 //reset it
                 lblShortcutName.Left = 0;

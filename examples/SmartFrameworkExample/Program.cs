@@ -38,7 +38,9 @@ static class Program
                 RadioManager radios = RadioManager.Instance;
                 if (args.Length > 1)
                 {
-                    RadioDevice device = args[1] == "WiFi" ? radios.WiFi : args[1] == "Phone" ? radios.Phone : radios.Bluetooth;
+                    RadioDevice device = args[1] == "WiFi" ? radios.WiFi : args[1] == "Phone" ? radios.Phone : args[1] == "Bluetooth" ? radios.Bluetooth : null;
+                    if (device == null)
+                        break;
                     radios.ChangeDeviceState(device, !device.ActualState);
                     radios.Refresh();
                 }

@@ -42,6 +42,18 @@ static void put_utf8(char *out, int max_bytes, const char *text)
     snprintf(out, (size_t)max_bytes, "%s", text);
 }
 
+/* Latin-1 (a WM_NAME of type STRING) to UTF-8: each byte is its own code point. */
+static void put_latin1(char *out, int max_bytes, const char *text)
+{
+    int n = 0;
+    const unsigned char *p = (const unsigned char *)text;
+    for (; *p && n + 1 + (*p >= 0x80) < max_bytes; p++) {
+        if (*p < 0x80) out[n++] = (char)*p;
+        else { out[n++] = (char)(0xC0 | (*p >> 6)); out[n++] = (char)(0x80 | (*p & 0x3F)); }
+    }
+    if (max_bytes > 0) out[n] = 0;
+}
+
 static void record(const char *what)
 {
     fprintf(stderr, "wince stand-in: %s (recorded, not done)\n", what);
@@ -234,7 +246,7 @@ int GetWindowText(HANDLE hwnd, char *title, int max_count)
             put_utf8(title, max_count, (char *)prop);
             length = (int)strlen(title);
         } else if (XFetchName(d, w, &name) && name) {
-            put_utf8(title, max_count, name);
+            put_latin1(title, max_count, name);
             length = (int)strlen(title);
         }
         if (prop) XFree(prop);

@@ -5,6 +5,6 @@ static class Program
 {
     static void Main(string[] args)
     {
-        File.AppendAllText(Environment.GetEnvironmentVariable("RECORD_RUN"), "ran " + string.Join(" ", args) + "\n");
+        File.AppendAllText(Environment.GetEnvironmentVariable("RECORD_RUN"), "ran " + string.Join(" ", args) + " in " + AppDomain.CurrentDomain.BaseDirectory + "\n");
     }
 }

@@ -75,6 +75,26 @@ public class IniFileTests
     }
 
     [Fact]
+    public void FloatListsKeepTheirNumbersWhereTheDecimalSignIsAComma()
+    {
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            IniValue value = IniValue.FromLine("v=floatArray:1");
+            value.SetValue(new[] { 0.5f, 2f });
+            Assert.Equal(new[] { 0.5f, 2f }, value.GetValue<float[]>());
+            value.SetValue(new RectangleF(0.5f, 1, 2, 3));
+            Assert.Equal(new RectangleF(0.5f, 1, 2, 3), value.GetValue<RectangleF>());
+            Assert.Equal(1.5f, IniValue.FromLine("f=float:1,5").GetValue<float>());
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void AMissingValueOrSectionIsReported()
     {
         IniSection main = Load(Text).GetSection("Main");

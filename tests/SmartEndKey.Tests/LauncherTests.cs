@@ -14,7 +14,6 @@ public class LauncherTests : IDisposable
         record = Path.Combine(dir, "record.txt");
         launcher = Path.Combine(dir, "EndKeyLauncher.exe");
         File.Copy(Path.Combine(Programs.Dir, "EndKeyLauncher.exe"), launcher);
-        File.Copy(Path.Combine(Programs.Dir, "libcoredll.so"), Path.Combine(dir, "libcoredll.so"));
         File.Copy(Path.Combine(Programs.Dir, "RecordRun.exe"), Path.Combine(dir, "SmartEndKey.exe"));
         File.Copy(Path.Combine(Programs.Dir, "RecordRun.exe"), Path.Combine(dir, "Recorded.exe"));
         File.Delete(Programs.StateFile);
@@ -43,8 +42,10 @@ public class LauncherTests : IDisposable
     {
         Programs.Run(launcher, record);
         Assert.StartsWith("ran", Ran());
+        Assert.Contains(" in " + dir + "/", Ran());
     }
 
+    /// <summary>The stand-in is not beside the launcher, as for /Windows/EndKey.exe after Integrate.</summary>
     [Fact]
     public void WithALivePidItStartsNothing()
     {

@@ -2,7 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
-/// <summary>Starts the built programs the way the README does: under mono, with MONO_IOMAP=all.</summary>
+/// <summary>Starts the built programs the way the README does: under mono, with MONO_IOMAP=all and the
+/// device stand-in's folder in LD_LIBRARY_PATH.</summary>
 static class Programs
 {
     public static string Dir { get { return AppDomain.CurrentDomain.BaseDirectory; } }
@@ -14,6 +15,7 @@ static class Programs
     {
         var info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false };
         info.EnvironmentVariables["MONO_IOMAP"] = "all";
+        info.EnvironmentVariables["LD_LIBRARY_PATH"] = Dir;
         if (recordFile != null) info.EnvironmentVariables["RECORD_RUN"] = recordFile;
         return Process.Start(info);
     }

@@ -231,20 +231,40 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
         }
     }
 
-    [Fact]
-    public void TheShortcutMenuRanksOrHidesItAndAPressShowsItsName()
+    /// <summary>
+    /// Holds a press on the item and checks that its name slides out of the strip, below it or
+    /// above it: a white label with the text on the screen. The press ends in a drag along the
+    /// strip, which starts nothing.
+    /// </summary>
+    static void HoldShowsName(frmMain main, string list, string item, string name, bool below)
     {
-        frmMain main = ShowMain();
-        SmartList shortcuts = Field<SmartList>(main, "shortcutList");
-        Point screen = Ui.Run(() => shortcuts.PointToScreen(Where(main, "shortcutList", "Lock")));
+        SmartList strip = Field<SmartList>(main, list);
+        Point screen = Ui.Run(() => strip.PointToScreen(Where(main, list, item)));
         Process.Start(new ProcessStartInfo("xdotool", "mousemove " + screen.X + " " + screen.Y + " mousedown 1") { UseShellExecute = false }).WaitForExit();
-        Ui.WaitFor(() => Find.Field<Control>(main, "lblShortcutName").Text == GlobalizationManager.Instance.GetEntry("Lock"));
-        Process.Start(new ProcessStartInfo("xdotool", "sleep 1 mousemove " + (screen.X + 300) + " " + screen.Y + " sleep 1 mouseup 1") { UseShellExecute = false }).WaitForExit();
+        Thread.Sleep(1000);
+        Rectangle area = Ui.Run(() => strip.RectangleToScreen(new Rectangle(0, below ? strip.Height : -18, 200, 18)));
+        Bitmap shot = Ui.Screen(area);
+        Process.Start(new ProcessStartInfo("xdotool", "mousemove " + (screen.X + 300) + " " + screen.Y + " sleep 0.5 mouseup 1") { UseShellExecute = false }).WaitForExit();
+        Assert.True(Ui.Pixels(shot, c => c.R > 240 && c.G > 240 && c.B > 240) > shot.Width * shot.Height / 2);
+        Assert.InRange(Ui.Pixels(shot, c => c.R < 100), 20, shot.Width * shot.Height / 4);
+        Assert.Equal(name, Ui.Run(() => Find.Field<Label>(main, below ? "lblShortcutName" : "lblAppName").Text));
+    }
 
+    [Fact]
+    public void APressShowsTheShortcutsNameAndTheTasksTitle()
+    {
+        Window("Notes");
+        frmMain main = ShowMain();
+        HoldShowsName(main, "shortcutList", "Lock", GlobalizationManager.Instance.GetEntry("Lock"), true);
+        HoldShowsName(main, "taskList", "/usr/bin/xmessage", "Notes", false);
         Dispose(main);
+    }
 
+    [Fact]
+    public void TheShortcutMenuRanksOrHidesIt()
+    {
         // A swipe on a shortcut sets this context and opens its menu.
-        main = ShowMain();
+        frmMain main = ShowMain();
         SetField(main, "shortcutClickedOn", "Shutdown");
         Click(main, "mnuRankShortcut");
         Assert.Equal("Shutdown", Items(main, "shortcutList")[0].Name);

@@ -68,6 +68,7 @@ public class CookieTests
                     context.Response.AppendHeader("Set-Cookie", "gone=1; Max-Age=0");
                     context.Response.AppendHeader("Set-Cookie", "safe=1; Secure");
                     context.Response.AppendHeader("Set-Cookie", "other=1; Domain=example.com; Path=/");
+                    context.Response.AppendHeader("Set-Cookie", "visit=1; Expires=Wed, 21 Oct 2037 07:28:00 GMT; Path=/");
                 }
                 byte[] body = Encoding.UTF8.GetBytes("ok" + i);
                 context.Response.OutputStream.Write(body, 0, body.Length);
@@ -79,15 +80,17 @@ public class CookieTests
         {
             var client = new SmartFramework.Net.WebClient();
             Assert.Equal("ok0", client.DownloadString(prefix + "app/login"));
-            Assert.Equal(new[] { "gone", "other", "safe", "session" }, client.Cookies.Select(c => c.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "gone", "other", "safe", "session", "visit" }, client.Cookies.Select(c => c.Name).OrderBy(n => n));
             Assert.Equal("127.0.0.1", client.Cookies.First(c => c.Name == "other").Domain);
             Assert.Equal("ok1", client.DownloadString(prefix + "app/page"));
             client.DownloadString(prefix + "elsewhere");
             server.Join();
             // The expired cookie removed itself; the secure one waits for https; the path rule holds.
-            Assert.Equal(new[] { "gone", "other", "safe", "session" }.Length - 1, client.Cookies.Count);
+            Assert.Equal(new[] { "gone", "other", "safe", "session", "visit" }.Length - 1, client.Cookies.Count);
             Assert.Contains("session=abc", received[1]);
             Assert.Contains("other=1", received[1]);
+            Assert.Contains("visit=1", received[1]);
+            Assert.DoesNotContain("GMT", received[1]);
             Assert.DoesNotContain("safe", received[1]);
             Assert.DoesNotContain("gone", received[1]);
             Assert.DoesNotContain("session", received[2]);
@@ -125,6 +128,8 @@ public class PhoneTests
             radios.Refresh();
             RadioDevice now = type == RadioDeviceType.WiFi ? radios.WiFi : type == RadioDeviceType.Bluetooth ? radios.Bluetooth : radios.Phone;
             Assert.Equal(!before, now.ActualState);
+            // The radio list and the Bluetooth stack are one device.
+            Assert.Equal(!before, now.DesiredSate);
             radios.ChangeDeviceState(now, before);
         }
     }
@@ -132,7 +137,10 @@ public class PhoneTests
     [Fact]
     public void TheProcessListHoldsAStartedProgramWithItsWindow()
     {
-        var p = System.Diagnostics.Process.Start(new ProcessStartInfo("xmessage", "-name TestWindow hello") { UseShellExecute = false });
+        // xmessage sets a title of Latin-1 letters as a Latin-1 WM_NAME.
+        var info = new ProcessStartInfo("xmessage", "-title \"Größe Ü\" hello") { UseShellExecute = false };
+        info.EnvironmentVariables["LC_ALL"] = "C.UTF-8";
+        var p = System.Diagnostics.Process.Start(info);
         try
         {
             Process listed = null;
@@ -143,12 +151,25 @@ public class PhoneTests
             }
             Assert.Equal("/usr/bin/xmessage", listed.Executable);
             Assert.True(listed.HasMainWindow);
-            Assert.Equal("TestWindow", listed.MainWindowTitle);
+            Assert.Equal("Größe Ü", listed.MainWindowTitle);
             Assert.Contains(Process.GetProcesses(), x => x.dProcess.Id == System.Diagnostics.Process.GetCurrentProcess().Id && !x.HasMainWindow);
         }
         finally
         {
             p.Kill();
+        }
+    }
+
+    [Fact]
+    public void TheRadiosExampleRefusesARadioItDoesNotKnow()
+    {
+        var info = new ProcessStartInfo("mono", "\"" + Path.Combine(Programs.Dir, "SmartFrameworkExample.exe") + "\" radios Wifi") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+        using (var example = System.Diagnostics.Process.Start(info))
+        {
+            Assert.Equal("", example.StandardOutput.ReadToEnd());
+            Assert.StartsWith("usage:", example.StandardError.ReadToEnd());
+            example.WaitForExit();
+            Assert.Equal(2, example.ExitCode);
         }
     }
 

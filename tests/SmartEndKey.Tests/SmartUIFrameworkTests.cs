@@ -294,7 +294,7 @@ public class ControlTests
             return bitmap;
         });
         Color background = shot.GetPixel(0, 0);
-        Assert.True(Pixels(shot, c => c != background) > 20);
+        Assert.True(Ui.Pixels(shot, c => c != background) > 20);
         Close(label);
     }
 
@@ -317,15 +317,6 @@ public class ControlTests
         // A disposed animation would still take the timing's ticks.
         Ui.Run(() => animation.EnableAnimation = false);
         Close(animation);
-    }
-
-    static int Pixels(Bitmap bitmap, Func<Color, bool> match)
-    {
-        int count = 0;
-        for (int x = 0; x < bitmap.Width; x++)
-            for (int y = 0; y < bitmap.Height; y++)
-                if (match(bitmap.GetPixel(x, y))) count++;
-        return count;
     }
 }
 

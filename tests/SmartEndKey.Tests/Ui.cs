@@ -125,6 +125,25 @@ static class Ui
         Thread.Sleep(300);
     }
 
+    /// <summary>What the screen shows in the rectangle (screen coordinates).</summary>
+    public static Bitmap Screen(Rectangle area)
+    {
+        var shot = new Bitmap(area.Width, area.Height);
+        using (Graphics g = Graphics.FromImage(shot))
+            g.CopyFromScreen(area.Location, Point.Empty, area.Size);
+        return shot;
+    }
+
+    /// <summary>How many pixels of the picture match.</summary>
+    public static int Pixels(Bitmap bitmap, Func<Color, bool> match)
+    {
+        int count = 0;
+        for (int x = 0; x < bitmap.Width; x++)
+            for (int y = 0; y < bitmap.Height; y++)
+                if (match(bitmap.GetPixel(x, y))) count++;
+        return count;
+    }
+
     public static void Type(string text)
     {
         Xdotool("type", text);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Drawing;
 
@@ -181,7 +182,7 @@ namespace SmartFramework.IniPipeline
             float[] arr = new float[nums.Length];
             for (int i = 0; i < nums.Length; i++)
             {
-                arr[i] = float.Parse(nums[i]);
+                arr[i] = float.Parse(nums[i], CultureInfo.InvariantCulture);
             }
             return arr;
         }
@@ -291,7 +292,7 @@ namespace SmartFramework.IniPipeline
             else if (type == typeof(RectangleF))
             {
                 RectangleF t = (RectangleF)value;
-                return t.X + "," + t.Y + "," + t.Width + "," + t.Height;
+                return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", t.X, t.Y, t.Width, t.Height);
             }
             else
             {
@@ -323,7 +324,7 @@ namespace SmartFramework.IniPipeline
         {
             string str = "";
             for (int i = 0; i < t.Length; i++)
-                str += "," + t[i].ToString();
+                str += "," + t[i].ToString(CultureInfo.InvariantCulture);
             return str.Substring(1);
         }
 

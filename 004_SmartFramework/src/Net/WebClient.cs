@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 
 namespace SmartFramework.Net
 {
@@ -28,9 +29,11 @@ namespace SmartFramework.Net
                 cookie.AddCookieIfNecessary(request, this);
             using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
             {
-                string[] setCookies = response.Headers.GetValues("Set-Cookie");
+                // The cookies come joined by ','; only a ',' before the next "name=" starts a
+                // cookie, not the one in a date such as Expires=Wed, 21 Oct 2037.
+                string setCookies = response.Headers["Set-Cookie"];
                 if (setCookies != null)
-                    foreach (string value in setCookies)
+                    foreach (string value in Regex.Split(setCookies, @",(?=\s*[^;,=\s]+=)"))
                         Keep(Cookie.Parse(response, "Set-Cookie", value));
                 using (StreamReader reader = new StreamReader(response.GetResponseStream()))
                     return reader.ReadToEnd();
