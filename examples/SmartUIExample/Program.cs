@@ -31,6 +31,8 @@ static class Program
         if (control != null)
         {
             Application.Run(new ControlForm(control));
+            if (control is SmartCalender)
+                Console.WriteLine("selected: " + ((SmartCalender)control).SelectedDate.ToShortDateString());
             return 0;
         }
         switch (name)
@@ -87,9 +89,12 @@ static class Program
                 list.AddItem(new SmartListItemText { Text = "A text item that wraps over more than one line of the list." });
                 return list;
             case "button":
-                SmartButton button = new SmartButton { Text = "Press me" };
+                // In a panel, so that only the button itself, at its own height, takes taps.
+                SmartButton button = new SmartButton { Text = "Press me", Bounds = new Rectangle(40, 40, 400, 56) };
                 button.Click += (s, e) => Console.WriteLine("clicked: button");
-                return button;
+                Panel buttonHost = new Panel();
+                buttonHost.Controls.Add(button);
+                return buttonHost;
             case "label":
                 return new SmartLabel { Text = "A smart label" };
             case "header":
@@ -99,9 +104,7 @@ static class Program
                 textbox.BaseTextbox.TextChanged += (s, e) => Console.WriteLine("text: " + textbox.BaseTextbox.Text);
                 return textbox;
             case "calendar":
-                SmartCalender calendar = new SmartCalender();
-                calendar.Click += (s, e) => Console.WriteLine("selected: " + calendar.SelectedDate.ToShortDateString());
-                return calendar;
+                return new SmartCalender();
             case "tabs":
                 SmartTabControl tabs = new SmartTabControl();
                 foreach (Color colour in new[] { Color.Red, Color.Green, Color.Blue })

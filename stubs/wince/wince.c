@@ -393,7 +393,8 @@ static int next_module(snapshot_t *s, uint8_t *me)
     memset(me, 0, ME_SIZE);
     memcpy(me, &size, 4);
     memcpy(me + 8, &upid, 4);
-    put_wide((WCHAR *)(me + 32), 256, strrchr(path, '/') + 1);
+    /* A process whose program has no path (a zombie: its name only) has a module of that name. */
+    put_wide((WCHAR *)(me + 32), 256, strrchr(path, '/') ? strrchr(path, '/') + 1 : path);
     put_wide((WCHAR *)(me + 552), 260, path);
     return 1;
 }
@@ -797,13 +798,14 @@ int ReleaseDC(HANDLE hwnd, void *hdc)
     return 1;
 }
 
-/* The object selected into a DC; only fonts are selected by the code. */
+/* The object selected into a DC; only fonts are selected by the code. Putting back the DC's first
+ * (none) frees the slot of a DC that is not the stand-in's own, so that the table does not fill up. */
 void *SelectObject(void *hdc, void *object)
 {
     void *old = NULL;
     pthread_mutex_lock(&dc_lock);
     int i = dc_slot(hdc, 1);
-    if (i >= 0) { old = dcs[i].font; dcs[i].font = object; }
+    if (i >= 0) { old = dcs[i].font; dcs[i].font = object; if (!object && !dcs[i].bitmap) dcs[i].hdc = NULL; }
     pthread_mutex_unlock(&dc_lock);
     return old;
 }

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using SmartUIFramework;
 using SmartUIFramework.Imaging;
+using SmartUIFramework.Imaging.Native;
 using SmartUIFramework.ListItems;
 using SmartUIFramework.UI;
 using SmartUIFramework.UI.Dialogs;
@@ -159,7 +160,10 @@ public class PickerTests
         // The hour and minute lists roll to the time first.
         foreach (string list in new[] { "listHours", "listMinutes" })
             Ui.WaitFor(() => !Find.Field<bool>(Find.Field<SmartList>(picker, list), "animate"));
-        string shown = Ui.Run(() => Find.Field<Label>(picker, "lblCurrentTime").Text);
+        Label readout = Ui.Run(() => Find.Field<Label>(picker, "lblCurrentTime"));
+        string shown = Ui.Run(() => readout.Text);
+        Bitmap shot = Ui.Screen(Ui.Run(() => readout.RectangleToScreen(readout.ClientRectangle)));
+        Assert.InRange(Ui.Pixels(shot, c => c != shot.GetPixel(0, 0)), 30, shot.Width * shot.Height / 4);
         Ui.Press(picker, 0);
         var result = Ui.End<SmartDateTimePickerResult>(started);
         Assert.Equal(shown, result.Date.ToString("HH:mm"));
@@ -177,6 +181,22 @@ public class PickerTests
         Assert.Equal(Path.Combine(dir, "inner"), Browse(() => FileBrowserDialog.ShowDialog(dir, false), "inner", new[] { "inner" }));
         Assert.Equal(Path.Combine(dir, "notes.txt"), Browse(() => FileBrowserDialog.ShowDialog(dir, false, "*.txt|*.png"), "notes.txt", new[] { "inner", "notes.txt" }));
         Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void TheFileBrowserGoesUpToTheRootAndCancels()
+    {
+        IAsyncResult started = Ui.Begin(() => FileBrowserDialog.ShowDialog("/tmp", false));
+        FileBrowserDialog dialog = Ui.Dialog<FileBrowserDialog>();
+        SmartList list = Find.One<SmartList>(dialog);
+        Func<List<SmartListItemBase>> items = () => Ui.Run(() => Find.Field<List<SmartListItemBase>>(list, "Items").ToList());
+        SmartListItemBase up = items().OfType<SmartListItemLabel>().First(i => i.Text == "...");
+        Ui.Tap(list, Ui.Run(() => new Point(40, Find.Position(up) + up.Size / 2)));
+        Ui.WaitFor(() => Find.One<SmartHeader>(dialog).Text == "/");
+        Assert.DoesNotContain(items(), i => i is SmartListItemLabel && ((SmartListItemLabel)i).Text == "...");
+        Assert.Contains(items(), i => i is SmartListItemLabel && ((SmartListItemLabel)i).Text == "tmp");
+        Ui.Press(dialog, 1);
+        Assert.Equal("", Ui.End<string>(started));
     }
 
     static string Browse(Func<string> show, string tap, string[] listed)
@@ -282,20 +302,74 @@ public class ControlTests
         Close(tabs);
     }
 
-    [Fact]
-    public void ALabelPaintsItsText()
+    /// <summary>What the screen shows of the control, once it has painted.</summary>
+    static Bitmap Shot(Control control, Rectangle area)
     {
-        SmartLabel label = Show(() => new SmartLabel { Text = "Hello there" }, new Size(200, 40));
-        Ui.WaitFor(() => ImagingHelper.Instance.DoubleBufferExists(label));
-        Bitmap shot = Ui.Run(() =>
-        {
-            var bitmap = new Bitmap(label.Width, label.Height);
-            label.DrawToBitmap(bitmap, new Rectangle(0, 0, label.Width, label.Height));
-            return bitmap;
-        });
+        System.Threading.Thread.Sleep(500);
+        return Ui.Screen(Ui.Run(() => control.RectangleToScreen(area)));
+    }
+
+    /// <summary>The width of what differs from the picture's corner.</summary>
+    static int InkWidth(Bitmap shot)
+    {
         Color background = shot.GetPixel(0, 0);
-        Assert.True(Ui.Pixels(shot, c => c != background) > 20);
+        var columns = Enumerable.Range(0, shot.Width).Where(x => Enumerable.Range(0, shot.Height).Any(y => shot.GetPixel(x, y) != background)).ToList();
+        return columns.Count == 0 ? 0 : columns.Last() - columns.First() + 1;
+    }
+
+    [Fact]
+    public void ALabelShowsItsTextOnceOnEachPresetsBackground()
+    {
+        SmartLabel label = Show(() => new SmartLabel { Text = "Hello there, a longer text" }, new Size(300, 40));
+        Rectangle area = Ui.Run(() => label.ClientRectangle);
+        int longText = InkWidth(Shot(label, area));
+        Ui.Run(() => label.Text = "Hi");
+        Bitmap shot = Shot(label, area);
+        Assert.True(shot.GetPixel(0, 0).R > 240 && shot.GetPixel(0, 0).B > 240);
+        Assert.InRange(InkWidth(shot), 5, longText / 3);
+
+        Ui.Run(() => label.ChangeStyle(MetroStyle.GetLabelStyle()));
+        shot = Shot(label, area);
+        Assert.True(shot.GetPixel(0, 0).R < 20 && shot.GetPixel(0, 0).B < 20);
+        Assert.InRange(Ui.Pixels(shot, c => c.R > 200), 5, 400);
         Close(label);
+    }
+
+    [Fact]
+    public void TheMetroPresetDrawsListItemsWithinTheirPlaceAndTheCalendar()
+    {
+        SmartListItemPicture picture = null;
+        SmartListItemText text = null;
+        try
+        {
+            SmartList list = Show(() =>
+            {
+                AppHelper.Style = MetroStyle.UIStyle;
+                var l = new SmartList();
+                var bitmap = new Bitmap(48, 48);
+                using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(Color.Red);
+                picture = new SmartListItemPicture { Picture = new ImageContainer(bitmap) };
+                text = new SmartListItemText { Text = "Some text" };
+                l.AddItem(picture);
+                l.AddItem(text);
+                return l;
+            }, new Size(300, 400));
+            // A tap draws the picture again, pressed and then released.
+            Ui.Tap(list, new Point(150, 24));
+            Bitmap shot = Shot(list, Ui.Run(() => new Rectangle(0, Find.Position(text), 300, text.Size)));
+            Assert.Equal(0, Ui.Pixels(shot, c => c.R > 200 && c.G < 80));
+            Assert.InRange(Ui.Pixels(shot, c => c.R > 200 && c.G > 200), 5, shot.Width * shot.Height / 4);
+            Close(list);
+
+            SmartCalender calendar = Show(() => new SmartCalender(), new Size(300, 300));
+            shot = Shot(calendar, Ui.Run(() => calendar.ClientRectangle));
+            Assert.InRange(Ui.Pixels(shot, c => c.R > 200 && c.G > 200 && c.B > 200), 50, shot.Width * shot.Height / 4);
+            Close(calendar);
+        }
+        finally
+        {
+            AppHelper.Style = SMFStyle.UIStyle;
+        }
     }
 
     [Fact]
@@ -355,6 +429,20 @@ public class ImagingTests
         Assert.InRange(centre.Top + centre.Height / 2, 40, 60);
         Assert.True(right.Right > 290 && right.Bottom > 90);
         Assert.Equal(left.Size, centre.Size);
+    }
+
+    [Fact]
+    public void MeasuringOnManyGraphicsKeepsMeasuring()
+    {
+        Font font = ResourceManager.Instance.CreateFont(FontFamily.GenericSansSerif, 10, FontStyle.Regular);
+        float first = StringHelper.MeasureString(ImagingHelper.Instance.MeasureGraphics, font, "Text", 300).Height;
+        Assert.True(first > 5);
+        // Kept alive, so that each is a device context of its own.
+        var graphics = Enumerable.Range(0, 100).Select(i => Graphics.FromImage(new Bitmap(10, 10))).ToList();
+        Assert.All(graphics, g => Assert.Equal(first, StringHelper.MeasureString(g, font, "Text", 300).Height));
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        Assert.Equal(first, StringHelper.MeasureString(ImagingHelper.Instance.MeasureGraphics, font, "Text", 300).Height);
     }
 
     static Rectangle Ink(Font font, Alignment alignment)

@@ -67,12 +67,15 @@ namespace SmartUIFramework.Imaging
         }
 
         /// <summary>
-        /// A 1 x 1 bitmap of the colour, to be stretched over an area.
+        /// A 1 x 1 bitmap of the colour, to be stretched over an area. Shared and kept like the
+        /// brushes: the measuring graphics draws on one, which must outlive it.
         /// </summary>
         public Bitmap CreateOneColorBitmap(Color color) {
-            Bitmap bitmap = new Bitmap(1, 1);
-            bitmap.SetPixel(0, 0, color);
-            return bitmap;
+            return Cached("bitmap" + color.ToArgb(), () => {
+                Bitmap bitmap = new Bitmap(1, 1);
+                bitmap.SetPixel(0, 0, color);
+                return bitmap;
+            });
         }
     }
 }

@@ -98,14 +98,16 @@ namespace SmartUIFramework.ListItems
 
             if (ParentList.ListDirection == ListDirection.Vertical)
             {
-                // Scales the height to the bounds width; X is centred, but the width is unchanged,
-                // so the offset is zero.
-                transformedBounds.Height = (int)((float)picture.Height / (float)picture.Width * bounds.Width);
+                // Scales the height to the bounds width, at most the item's own height (capped at
+                // the picture's); the width follows the height, and X is centred.
+                transformedBounds.Height = Math.Min(bounds.Height, (int)((float)picture.Height / (float)picture.Width * bounds.Width));
+                transformedBounds.Width = (int)((float)picture.Width / (float)picture.Height * transformedBounds.Height);
                 transformedBounds.X = (int)(bounds.X + (bounds.Width / 2f) - (transformedBounds.Width / 2f));
             }
             else
             {
-                transformedBounds.Width = (int)((float)picture.Width / (float)picture.Height * bounds.Height);
+                transformedBounds.Width = Math.Min(bounds.Width, (int)((float)picture.Width / (float)picture.Height * bounds.Height));
+                transformedBounds.Height = (int)((float)picture.Height / (float)picture.Width * transformedBounds.Width);
                 transformedBounds.Y = (int)(bounds.Y + (bounds.Height / 2f) - (transformedBounds.Height / 2f));
             }
 

@@ -61,6 +61,7 @@ namespace SmartUIFramework.UI.Dialogs
             // menuItem2
             // 
             this.menuItem2.Text = "Cancel";
+            this.menuItem2.Click += new System.EventHandler( this.menuItem2_Click );
             // 
             // smartList1
             // 
@@ -183,8 +184,8 @@ namespace SmartUIFramework.UI.Dialogs
             // A new folder always starts on its first page.
             currentStartIndex = 0;
 
-            // Moves to the parent folder. The up item is not added when the current folder is "\",
-            // so from the list this is only reached below the root.
+            // Moves to the parent folder. The up item is not added at the root, so from the list
+            // this is only reached below the root.
             currentFolder = System.IO.Path.GetDirectoryName( currentFolder );
             BrowseCurrent();
         }
@@ -276,7 +277,7 @@ namespace SmartUIFramework.UI.Dialogs
                 smartList1.AddItem( new SmartListItemHeader() { Text = "Folders" } );
 
             // Add up-item, but not on root
-            if( currentFolder != @"\" )
+            if( currentDirectory.Parent != null )
             {
                 // The parent's full path is shown under the up item, so the user sees where it
                 // leads.
@@ -404,9 +405,17 @@ namespace SmartUIFramework.UI.Dialogs
         /// </summary>
         private void menuItem1_Click( object sender, EventArgs e )
         {
-            // Setting DialogResult is what makes the static ShowDialog return a path. Cancel has
-            // no handler here.
+            // Setting DialogResult is what makes the static ShowDialog return a path.
             this.DialogResult = DialogResult.OK;
+            Close();
+        }
+
+        /// <summary>
+        /// Occurs when the Cancel button in the main menu is pressed: nothing is chosen
+        /// </summary>
+        private void menuItem2_Click( object sender, EventArgs e )
+        {
+            this.DialogResult = DialogResult.Cancel;
             Close();
         }
 

@@ -303,7 +303,7 @@ namespace SmartUIFramework.UI.Dialogs
             // lblCurrentTime
             // 
             this.lblCurrentTime.Dock = DockStyle.Top;
-            this.lblCurrentTime.Font = new Font("Tahoma", 18F, FontStyle.Regular);
+            this.lblCurrentTime.Font = new Font("Tahoma", 16F, FontStyle.Regular);
             this.lblCurrentTime.Location = new Point(0, 40);
             this.lblCurrentTime.Name = "lblCurrentTime";
             this.lblCurrentTime.Size = new Size(480, 53);

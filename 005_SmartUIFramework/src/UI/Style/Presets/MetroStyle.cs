@@ -65,6 +65,26 @@ namespace SmartUIFramework.UI.Style.Presets
             _privateStyle.SmartTimePickerStyle = GetSmartTimePickerStyle();
             _privateStyle.TabControlStyle = GetTabControlStyle();
             _privateStyle.Textboxstyle = GetTextBoxStyle();
+            _privateStyle.ListItemTextStyle = GetListItemTextStyle();
+            _privateStyle.ListItemPictureStyle = GetListItemPictureStyle();
+        }
+
+        private static ListItemPictureStyle GetListItemPictureStyle() {
+            ListItemPictureStyle style = new ListItemPictureStyle();
+            style.NormalBackground = style.PressedBackground = new BackgroundStyle(ResourceManager.Instance.CreateBrush(Color.Black), 1, 1, designTimeDPI);
+            style.NormalMargin = Margin.Empty;
+            style.PressedMargin = new Margin(10, designTimeDPI);
+            style.NormalBorder = style.PressedBorder = new BorderStyle();
+            return style;
+        }
+
+        private static ListItemTextStyle GetListItemTextStyle() {
+            ListItemTextStyle style = new ListItemTextStyle();
+            style.BackgroundStyle = new BackgroundStyle(ResourceManager.Instance.CreateBrush(Color.Black), 20, 10, designTimeDPI);
+            style.Border = new BorderStyle();
+            style.TextStyle = new TextStyle(new Margin(4, designTimeDPI), ResourceManager.Instance.CreateFont(FontFamily.GenericSerif, 9, FontStyle.Regular),
+                ResourceManager.Instance.CreateBrush(Color.White), TextCase.NotSpecified);
+            return style;
         }
 
         private static Textboxstyle GetTextBoxStyle() {
@@ -169,7 +189,7 @@ namespace SmartUIFramework.UI.Style.Presets
             return new LabelStyle() {
                 TextStyle = new TextStyle(Margin.Empty, Alignment.MiddleCenter, ResourceManager.Instance.CreateFont(FontFamily.GenericSansSerif, 9, FontStyle.Regular),
                     ResourceManager.Instance.CreateBrush(Color.White)),
-                BackgroundStyle = new BackgroundStyle(),
+                BackgroundStyle = new BackgroundStyle(ResourceManager.Instance.CreateBrush(Color.Black), 1, 1, designTimeDPI),
                 BorderStyle = new BorderStyle()
             };
         }
@@ -269,7 +289,7 @@ namespace SmartUIFramework.UI.Style.Presets
                     ResourceManager.Instance.CreateBrush(Color.White));
             style.LeftArrowNormal = new BackgroundStyle();
             style.RightArrowNormal = new BackgroundStyle();
-            style.PrimaryCellBackgroundStyle = new BackgroundStyle();
+            style.PrimaryCellBackgroundStyle = new BackgroundStyle(ResourceManager.Instance.CreateBrush(Color.Black), 1, 1, designTimeDPI);
             style.PrimaryCellTextStyle = new TextStyle(Margin.Empty, Alignment.MiddleCenter, ResourceManager.Instance.CreateFont(FontFamily.GenericSerif, 9, FontStyle.Regular),
                     ResourceManager.Instance.CreateBrush(Color.White));
             // A 1 x 1 size at 192 DPI; the blue fill is expected to be stretched to the cell.

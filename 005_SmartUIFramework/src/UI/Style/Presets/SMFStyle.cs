@@ -246,7 +246,7 @@ namespace SmartUIFramework.UI.Style.Presets
                 TextStyle = new TextStyle(Margin.Empty, Alignment.MiddleCenter,
                         ResourceManager.Instance.CreateFont(FontFamily.GenericSansSerif, 9f, FontStyle.Regular),
                         ResourceManager.Instance.CreateBrush(Color.Black), TextCase.NotSpecified),
-                BackgroundStyle = new BackgroundStyle(),
+                BackgroundStyle = new BackgroundStyle(ResourceManager.Instance.CreateBrush(Color.White), 1, 1, designTimeDPI),
                 BorderStyle = new BorderStyle()
             };
         }
