@@ -437,9 +437,11 @@ public class ImagingTests
         Font font = ResourceManager.Instance.CreateFont(FontFamily.GenericSansSerif, 10, FontStyle.Regular);
         float first = StringHelper.MeasureString(ImagingHelper.Instance.MeasureGraphics, font, "Text", 300).Height;
         Assert.True(first > 5);
-        // Kept alive, so that each is a device context of its own.
-        var graphics = Enumerable.Range(0, 100).Select(i => Graphics.FromImage(new Bitmap(10, 10))).ToList();
+        // Kept alive, so that each is a device context of its own; a graphics outliving its bitmap draws on freed memory.
+        var bitmaps = Enumerable.Range(0, 100).Select(i => new Bitmap(10, 10)).ToList();
+        var graphics = bitmaps.Select(Graphics.FromImage).ToList();
         Assert.All(graphics, g => Assert.Equal(first, StringHelper.MeasureString(g, font, "Text", 300).Height));
+        GC.KeepAlive(bitmaps);
         GC.Collect();
         GC.WaitForPendingFinalizers();
         Assert.Equal(first, StringHelper.MeasureString(ImagingHelper.Instance.MeasureGraphics, font, "Text", 300).Height);
