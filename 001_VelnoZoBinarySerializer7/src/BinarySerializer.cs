@@ -400,6 +400,8 @@ namespace VelnoZo.BinarySerializer7
                                                                         writer.Write(intPtrTypeNum);
                                                                         writer.Write(((IntPtr)obj).ToInt64());
                                                                     }
+                                                                    else
+                                                                        throw new NotSupportedException("Type " + t + " is not supported.");
                                                                 }
                                                             }
                                                         }

@@ -21,12 +21,13 @@ namespace EndKeyLauncher
                 int hwnd=0;
                 if (File.Exists("\\539e2ae5ac0dc0eaeed1e95533692f0a2943196d"))
                 {
+                    StreamReader sr=null;
                     try
                     {
-                        StreamReader sr=new StreamReader("\\539e2ae5ac0dc0eaeed1e95533692f0a2943196d");
+                        sr=new StreamReader("\\539e2ae5ac0dc0eaeed1e95533692f0a2943196d");
                         endkeypath=sr.ReadLine();
                         // A missing or non-numeric line throws, and the catch resets pid so the
-                        // running-process check is skipped.
+                        // running-process check is skipped, and closes the reader.
                         pid=int.Parse(sr.ReadLine());
                         hwnd=int.Parse(sr.ReadLine());
                         sr.Close();
@@ -34,6 +35,7 @@ namespace EndKeyLauncher
                     catch
                     {
                         pid=0;
+                        if(sr!=null) sr.Close();
                     }
                 }
                 else if (File.Exists(ap+"\\SmartEndKey.exe"))
