@@ -484,7 +484,7 @@ namespace SmartEndKey
             {
                 PlaceHolder d = new PlaceHolder();
                 d.Image = ResourceManager.Instance.LoadImage(System.Reflection.Assembly.GetExecutingAssembly(), "SmartEndKey.Resources.ItemBackground.png", false, 192f);
-                d.SetSize(shortcutList.Width - heightOfAllElements);
+                d.SetSize(taskList.Width - heightOfAllElements);
                 taskList.AddItem(d);
             }
 
@@ -614,6 +614,9 @@ namespace SmartEndKey
                 else
                     cv.DrawIcon(icon, target.X, target.Y);
                 cv.Dispose();
+                // The Icon made from the shell's handle does not own it.
+                icon.Dispose();
+                SmartFramework.System32Helper.DestroyIcon(fileInfo.hIcon);
                 cachedTaskItems.Add(exe_, new ImageContainer(renderIcon));
             }
             taskIcon.Picture = cachedTaskItems[exe_];
@@ -956,7 +959,7 @@ namespace SmartEndKey
                         System.Threading.Thread.Sleep(260);
                         try
                         {
-                            if (!currentContextProcess.dProcess.CloseMainWindow())
+                            if (currentContextProcess.dProcess.CloseMainWindow())
                             {
                                 if (!currentContextProcess.dProcess.WaitForExit(SwitchTimeout))
                                     Invoke(new Action(AskForKillingProcess));
@@ -1094,6 +1097,7 @@ namespace SmartEndKey
                 Program.Settings.InvisibleShortcuts.Add("RingTone");
             Program.SaveSettings();
             LoadShortcuts();
+            RecreateShortcutList();
             return;
         }
 

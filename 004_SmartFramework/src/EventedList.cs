@@ -103,9 +103,10 @@ namespace SmartFramework
 
     public bool Remove(T item)
     {
-      // The result is passed back to the caller unchanged.
+      // The result is passed back to the caller unchanged; only a removal raises the event.
       bool removed=this.backingList.Remove(item);
-      RaiseRemovedEvent(item);
+      if (removed)
+        RaiseRemovedEvent(item);
       return removed;
     }
 

@@ -29,6 +29,9 @@ namespace SmartFramework
         public static extern IntPtr SHGetFileInfo(ref string path, uint fileAttributes, ref SHFILEINFO fileInfo, int fileInfoSize, uint flags);
 
         [DllImport("coredll.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
+
+        [DllImport("coredll.dll")]
         public static extern bool SetForegroundWindow(IntPtr hWnd);
 
         /// <summary>

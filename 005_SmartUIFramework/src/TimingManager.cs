@@ -65,9 +65,11 @@ namespace SmartUIFramework
             if (Running)
             {
                 // Clearing Running ends the thread loop after its current frame. Join waits at
-                // most one second and then returns even if the thread is still running.
+                // most one second and then returns even if the thread is still running; the UI
+                // thread does not wait, since the timing thread may be blocked in its Invoke.
                 Initialized = Stopped = Running = false;
-                timingThread.Join(1000);
+                if (ControlToInvokeOn == null || ControlToInvokeOn.InvokeRequired)
+                    timingThread.Join(1000);
             }
         }
 
@@ -111,7 +113,8 @@ namespace SmartUIFramework
             int diff;
             TimingEventArgs args = new TimingEventArgs();
             args.ElapsedTicks = 0;
-            while (Running)
+            // A thread that a later Initialize has replaced ends too.
+            while (Running && timingThread == Thread.CurrentThread)
             {
                 // The time since the previous frame, including the sleep; the first tick reports
                 // close to 0. TickCount wraps, but the int subtraction still gives the right

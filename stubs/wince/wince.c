@@ -713,7 +713,8 @@ int GetDeviceUniqueID(const uint8_t *app_data, int app_length, int version, uint
         for (int i = 0; i < app_length; i++) h = (h ^ app_data[i]) * 1099511628211ULL;
         for (int i = 0; i < 8 && block * 8 + i < 20; i++) out[block * 8 + i] = (uint8_t)(h >> (8 * i));
     }
-    if (id) memcpy(id, out, *id_length < 20 ? *id_length : 20);
+    if (id && *id_length < 20) { *id_length = 20; return (int)0x8007007A; } /* ERROR_INSUFFICIENT_BUFFER */
+    if (id) memcpy(id, out, 20);
     *id_length = 20;
     return 0;
 }
@@ -742,12 +743,15 @@ intptr_t SHGetFileInfo(char **path, uint32_t attributes, shfileinfo_t *info, int
     return 1;
 }
 
+/* Frees an icon that SHGetFileInfo made. */
+extern int GdipDisposeImage(void *image);
+BOOL DestroyIcon(void *icon) { return icon && GdipDisposeImage(icon) == 0; }
+
 /* ---- drawing: device contexts are libgdiplus graphics (what Graphics.GetHdc gives here) ---- */
 
 typedef struct { float X, Y, Width, Height; } gp_rectf_t;
 extern int GdipGetImageGraphicsContext(void *image, void **graphics);
 extern int GdipDeleteGraphics(void *graphics);
-extern int GdipDisposeImage(void *image);
 extern int GdipCreateFromHDC(void *hdc, void **graphics);
 extern int GdipCreateStringFormat(int flags, int language, void **format);
 extern int GdipDeleteStringFormat(void *format);
@@ -809,6 +813,10 @@ void *SelectObject(void *hdc, void *object)
     pthread_mutex_unlock(&dc_lock);
     return old;
 }
+
+/* The only objects the code deletes are fonts from Font.ToHfont, which here are System.Drawing's own
+ * libgdiplus fonts: the Font frees its font, so there is nothing to free. */
+BOOL DeleteObject(void *object) { return object != NULL; }
 
 static BOOL window_rect(HANDLE hwnd, rect_t *rect, int on_screen)
 {

@@ -16,6 +16,7 @@ public class EventedListTests
         list.Insert(0, "b");
         list[1] = "c";
         list.Remove("b");
+        Assert.False(list.Remove("missing"));
         list.Add("d");
         list.RemoveAt(0);
         list.Clear();

@@ -160,6 +160,19 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
         Ui.End<int>(kill);
         Assert.True(beta.WaitForExit(5000));
         Dispose(main);
+
+        // A task that has ended meanwhile cannot be closed: the error shows on the window's own thread.
+        Process gamma = Window("Gamma");
+        main = ShowMain();
+        SetField(main, "currentContextProcess", SmartFramework.Phone.Process.GetProcessByID((uint)gamma.Id));
+        gamma.Kill();
+        gamma.WaitForExit();
+        Click(main, "mnuTaskClose");
+        var error = Ui.Dialog<SmartUIFramework.UI.Dialogs.SmartMessageBox>();
+        Assert.False(Ui.Run(() => error.InvokeRequired));
+        Answer("APIFailed", 0);
+        Ui.WaitFor(() => !main.Visible);
+        Dispose(main);
     }
 
     [Fact]

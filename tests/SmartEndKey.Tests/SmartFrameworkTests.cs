@@ -69,6 +69,7 @@ public class CookieTests
                     context.Response.AppendHeader("Set-Cookie", "safe=1; Secure");
                     context.Response.AppendHeader("Set-Cookie", "other=1; Domain=example.com; Path=/");
                     context.Response.AppendHeader("Set-Cookie", "visit=1; Expires=Wed, 21 Oct 2037 07:28:00 GMT; Path=/");
+                    context.Response.AppendHeader("Set-Cookie", "old=1; Expires=Wed, 21 Oct 2015 07:28:00 GMT; Path=/");
                 }
                 byte[] body = Encoding.UTF8.GetBytes("ok" + i);
                 context.Response.OutputStream.Write(body, 0, body.Length);
@@ -80,19 +81,20 @@ public class CookieTests
         {
             var client = new SmartFramework.Net.WebClient();
             Assert.Equal("ok0", client.DownloadString(prefix + "app/login"));
-            Assert.Equal(new[] { "gone", "other", "safe", "session", "visit" }, client.Cookies.Select(c => c.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "gone", "old", "other", "safe", "session", "visit" }, client.Cookies.Select(c => c.Name).OrderBy(n => n));
             Assert.Equal("127.0.0.1", client.Cookies.First(c => c.Name == "other").Domain);
             Assert.Equal("ok1", client.DownloadString(prefix + "app/page"));
             client.DownloadString(prefix + "elsewhere");
             server.Join();
-            // The expired cookie removed itself; the secure one waits for https; the path rule holds.
-            Assert.Equal(new[] { "gone", "other", "safe", "session", "visit" }.Length - 1, client.Cookies.Count);
+            // The expired cookies removed themselves; the secure one waits for https; the path rule holds.
+            Assert.Equal(new[] { "other", "safe", "session", "visit" }, client.Cookies.Select(c => c.Name).OrderBy(n => n));
             Assert.Contains("session=abc", received[1]);
             Assert.Contains("other=1", received[1]);
             Assert.Contains("visit=1", received[1]);
             Assert.DoesNotContain("GMT", received[1]);
             Assert.DoesNotContain("safe", received[1]);
             Assert.DoesNotContain("gone", received[1]);
+            Assert.DoesNotContain("old", received[1]);
             Assert.DoesNotContain("session", received[2]);
         }
         finally
@@ -198,5 +200,7 @@ public class PhoneTests
         Assert.Equal(20u, length);
         Assert.Equal(id, Information.GetDeviceUniqueID("SmartEndKey", 20, out length));
         Assert.NotEqual(id, Information.GetDeviceUniqueID("OtherApp", 20, out length));
+        // Application data under 8 bytes is refused by the device.
+        Assert.ThrowsAny<Exception>(() => Information.GetDeviceUniqueID("short", 20, out length));
     }
 }

@@ -153,6 +153,36 @@ public class PickerTests
     }
 
     [Fact]
+    public void TheDatePickerMarksTheDayItIsGivenInTheShownMonth()
+    {
+        DateTime today = DateTime.Today, given = today.AddDays(today.Day < 15 ? 7 : -7);
+        IAsyncResult started = Ui.Begin(() => SmartDatePicker.Show("Date", "OK", "Cancel", given));
+        SmartCalender calendar = Find.One<SmartCalender>(Ui.Dialog<SmartDatePicker>());
+        Func<DateTime, int> green = day => Ui.Pixels(Ui.Screen(Ui.Run(() => calendar.RectangleToScreen(Cell(calendar, day)))),
+            c => c.G > 200 && c.R < 180 && c.B < 180);
+        Assert.True(green(given) > 50);
+        Assert.Equal(0, green(today));
+        Ui.Press(Ui.Dialog<SmartDatePicker>(), 1);
+        Ui.End<SmartDateTimePickerResult>(started);
+    }
+
+    /// <summary>Where the calendar draws the day's cell, a little inside its grid lines.</summary>
+    static Rectangle Cell(SmartCalender calendar, DateTime day)
+    {
+        var rows = Find.Field<System.Collections.IList>(calendar, "cells");
+        int header = Find.Field<SmartUIFramework.UI.Style.Controls.CalendarStyle>(calendar, "style").HeaderBackground.PreferedHeight;
+        float width = calendar.Width / 8f, height = (calendar.Height - header) / 7f;
+        for (int y = 1; y < rows.Count; y++)
+            for (int x = 1; x < 8; x++)
+            {
+                object cell = ((System.Collections.IList)rows[y])[x];
+                if ((DateTime)cell.GetType().GetProperty("Date").GetValue(cell, null) == day)
+                    return new Rectangle((int)(x * width) + 3, (int)(y * height) + header + 3, (int)width - 6, (int)height - 6);
+            }
+        throw new ArgumentException("no cell for " + day);
+    }
+
+    [Fact]
     public void TheTimePickerGivesBackTheTimeItShows()
     {
         IAsyncResult started = Ui.Begin(() => SmartTimePicker.Show("Time", "Wake up", "OK", "Cancel", new DateTime(2026, 12, 13, 7, 30, 0)));
@@ -302,6 +332,32 @@ public class ControlTests
         Close(tabs);
     }
 
+    [Fact]
+    public void ATabStripThatFitsAgainShowsItsFirstIcon()
+    {
+        var pages = new List<SmartTabPage>();
+        SmartTabControl tabs = Show(() => new SmartTabControl(), new Size(400, 300));
+        Ui.Run(() =>
+        {
+            tabs.Dock = DockStyle.None;
+            tabs.Size = new Size(200, 300);
+            for (int i = 0; i < 8; i++)
+            {
+                var bitmap = new Bitmap(20, 20);
+                using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(i == 0 ? Color.Red : Color.Blue);
+                var page = new SmartTabPage { SmallIcon = new ImageContainer(bitmap), BigIcon = new ImageContainer(bitmap), SelectedSmallIcon = new ImageContainer(bitmap) };
+                pages.Add(page);
+                tabs.Pages.Add(page);
+            }
+            // The strip is wider than the control: choosing the last page scrolls it.
+            tabs.SelectedTabPage = pages[7];
+            tabs.Size = new Size(400, 300);
+        });
+        Bitmap shot = Shot(tabs, new Rectangle(0, 0, 40, 40));
+        Assert.True(Ui.Pixels(shot, c => c.R > 200 && c.G < 80 && c.B < 80) > 200);
+        Close(tabs);
+    }
+
     /// <summary>What the screen shows of the control, once it has painted.</summary>
     static Bitmap Shot(Control control, Rectangle area)
     {
@@ -388,9 +444,56 @@ public class ControlTests
             seen.Add(ImagingHelper.Instance.GetDoubleBuffer(animation).GetPixel(16, 4));
             return seen.Any(c => c.R > c.B) && seen.Any(c => c.B > c.R);
         }, 5000);
-        // A disposed animation would still take the timing's ticks.
-        Ui.Run(() => animation.EnableAnimation = false);
+        // Once its form has closed, the animation takes no more ticks.
         Close(animation);
+        Assert.True(Ui.Run(() => animation.IsDisposed));
+        var frames = new HashSet<int>();
+        for (int i = 0; i < 10; i++, System.Threading.Thread.Sleep(60))
+            frames.Add(Ui.Run(() => animation.CurrentFrame));
+        Assert.Single(frames);
+    }
+
+    [Fact]
+    public void StoppingTheTimingInATickNeitherWaitsNorLeavesASecondTimer()
+    {
+        Ui.ResetTiming();
+        long took = -1;
+        EventHandler<TimingEventArgs> restart = null;
+        restart = (s, e) =>
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            TimingManager.Tick -= restart;
+            TimingManager.Stop();
+            took = watch.ElapsedMilliseconds;
+            TimingManager.Initialize();
+        };
+        TimingManager.Tick += restart;
+        Ui.WaitFor(() => took >= 0, 5000);
+        Assert.InRange(took, 0, 300);
+        int ticks = 0;
+        EventHandler<TimingEventArgs> count = (s, e) => ticks++;
+        TimingManager.Tick += count;
+        System.Threading.Thread.Sleep(1000);
+        TimingManager.Tick -= count;
+        // One timer ticks at most every 35 ms.
+        Assert.InRange(ticks, 1, 1000 / TimingManager.MinFrameTicks + 5);
+    }
+
+    class EntranceForm : SmartForm
+    {
+        public readonly Panel Red = new Panel { BackColor = Color.Red, Location = new Point(20, 60), Size = new Size(80, 40) };
+        public EntranceForm() { Controls.Add(Red); }
+    }
+
+    [Fact]
+    public void AFormsEntranceSlidesItsControlsToTheirPlace()
+    {
+        Ui.ResetTiming();
+        EntranceForm form = Ui.Run(() => { var f = new EntranceForm(); f.Show(); return f; });
+        Ui.WaitFor(() => { form.Activate(); return form.Red.Left == 20; }, 5000);
+        Bitmap shot = Shot(form, new Rectangle(20, 60, 80, 40));
+        Assert.True(Ui.Pixels(shot, c => c.R > 200 && c.G < 80 && c.B < 80) > shot.Width * shot.Height * 3 / 4);
+        Ui.Run(() => ((Form)form).Close());
     }
 }
 
@@ -417,6 +520,21 @@ public class ImagingTests
             Assert.True(style.ListItemPictureLabelStyle.PictureMargin.Left > 0);
             Assert.True(style.ListItemLabelStyle.BackgroundStyle.PreferedHeight > 0);
         }
+    }
+
+    [Fact]
+    public void TilingRepeatsThePartOfTheImageItIsGiven()
+    {
+        var skin = new Bitmap(20, 10);
+        using (Graphics g = Graphics.FromImage(skin))
+        {
+            g.Clear(Color.Red);
+            g.FillRectangle(Brushes.Blue, 10, 0, 10, 10);
+        }
+        var target = new Bitmap(35, 25);
+        using (Graphics g = Graphics.FromImage(target))
+            ImagingHelper.Instance.DrawImageTiled(g, new ImageContainer(skin), new Rectangle(0, 0, 35, 25), new Rectangle(10, 0, 10, 10));
+        Assert.Equal(35 * 25, Ui.Pixels(target, c => c.ToArgb() == Color.Blue.ToArgb()));
     }
 
     [Fact]

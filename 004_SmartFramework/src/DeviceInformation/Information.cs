@@ -47,8 +47,8 @@ namespace SmartFramework.DeviceInformation
 			byte[]value=new byte[length];
 			uint l=length;
 			// Device ID version 1 is requested. appData must not be null, because its Length is
-			// read.
-			GetDeviceUniqueID(appData, appData.Length,1, value, ref l);
+			// read. A failing call throws the exception of its HRESULT.
+			Marshal.ThrowExceptionForHR(GetDeviceUniqueID(appData, appData.Length,1, value, ref l));
 			idLength=l;
 			return value;
 		}
@@ -70,8 +70,8 @@ namespace SmartFramework.DeviceInformation
 		public static string GetDeviceUniqueIDString(byte[] appData, uint length, out uint idLength)
 		{
 			byte[] id=GetDeviceUniqueID(appData, length, out idLength);
-			// The whole buffer of length bytes is decoded, not only the first idLength bytes.
-			return Encoding.Default.GetString(id, 0, id.Length);
+			// Only the first idLength bytes are the ID.
+			return Encoding.Default.GetString(id, 0, (int)idLength);
 		}
 
     /// <summary>
@@ -82,7 +82,7 @@ namespace SmartFramework.DeviceInformation
 			// The string is encoded and the ID decoded with Encoding.Default, so results depend on
 			// the device code page.
 			byte[] id=GetDeviceUniqueID(Encoding.Default.GetBytes(appData), length, out idLength);
-			return Encoding.Default.GetString(id, 0, id.Length);
+			return Encoding.Default.GetString(id, 0, (int)idLength);
 		}
 
     /// <summary>

@@ -65,6 +65,8 @@ namespace SmartFramework.Globalization
                 StreamReader sr = new StreamReader(stream);
 
                 string keyName = null;
+                try
+                {
                 while (!sr.EndOfStream)
                 {
                     string curLine = sr.ReadLine();
@@ -86,8 +88,12 @@ namespace SmartFramework.Globalization
                         StringTable[keyName].Values.Add(curLine.Substring(0, 2), curLine.Substring(3, curLine.Length - 3).Replace("[n]", "\n"));
                     }
                 }
+                }
+                finally
+                {
                 sr.Close();
                 stream.Close();
+                }
             }
         }
 

@@ -23,10 +23,12 @@ namespace SmartFramework.IniPipeline
 
         public static IniFile LoadFromFile(string fileName)
         {
-            FileStream fileStream = new FileStream(fileName, FileMode.Open);
+            using (FileStream fileStream = new FileStream(fileName, FileMode.Open))
+            {
             IniFile iniFile = LoadFromFile(fileStream, fileName);
             fileStream.Close();
             return iniFile;
+            }
         }
 
         /// <summary>

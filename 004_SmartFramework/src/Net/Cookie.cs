@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace SmartFramework.Net
@@ -96,7 +97,7 @@ namespace SmartFramework.Net
             }
             if (!String.IsNullOrEmpty(Domain) && !String.Equals(request.RequestUri.Host, Domain, StringComparison.OrdinalIgnoreCase) && !(Domain.StartsWith(".") && ("." + request.RequestUri.Host).EndsWith(Domain, StringComparison.OrdinalIgnoreCase)))
                 return;
-            if (!String.IsNullOrEmpty(Path) && !request.RequestUri.AbsolutePath.Contains(Path))
+            if (!String.IsNullOrEmpty(Path) && !request.RequestUri.AbsolutePath.StartsWith(Path))
                 return;
             if (Secure && request.RequestUri.Scheme != "https")
                 return;
@@ -138,6 +139,9 @@ namespace SmartFramework.Net
                             val = "." + val;
                         if (DomainMatches(response.ResponseUri.Host, val))
                             c.Domain = val;
+                        break;
+                    case "Expires":
+                        c.Expires = DateTime.Parse(val, CultureInfo.InvariantCulture);
                         break;
                     case "Max-Age":
                         // int.Parse throws on a non-numeric value. A negative or zero age makes

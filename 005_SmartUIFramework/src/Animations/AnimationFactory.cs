@@ -35,9 +35,11 @@ namespace SmartUIFramework.Animations
         public static Animation CreateEntranceAnimation(Control control, float seconds, bool horizontal)
         {
             Point finalLocation = control.Location;
-            // The start point is the control's negated size, so a 100x40 control starts at
-            // (-100,-40), just outside the top-left corner, whatever its target location.
+            // The start point is the control's negated size on the animated axis, so a 100x40
+            // control at (10,50) sliding in horizontally starts at (-100,50), just outside the left
+            // edge; the other axis keeps its target.
             Point initialLocation = control.Size.ToPoint().Multiply(-1);
+            if (horizontal) initialLocation.Y = finalLocation.Y; else initialLocation.X = finalLocation.X;
             // The control is moved off-screen right away, before the form is shown, so it never
             // flashes at its final place.
             control.Location = initialLocation;

@@ -311,12 +311,14 @@ namespace SmartUIFramework.Imaging
 
                 AlphaImage.Draw(hdcImage, ref destinationRect, ref sourceRect);
                 gImage.ReleaseHdc(hdcImage);
+                gImage.Dispose();
                 AlphaImage.PushIntoSink();
+                Marshal.FinalReleaseComObject(AlphaImage);
             }
 
             // From here the container is a plain bitmap of the requested size, so later calls
             // return at once. The Icon and AlphaImage references are kept, but the icon has
-            // already been disposed.
+            // already been disposed and the alpha image released.
             ImageType = ImageType.Standard;
             Width = desiredWidth;
             Height = desiredHeight;

@@ -46,7 +46,7 @@ namespace SmartUIFramework.Imaging
             int y = destRect.Y;
 
             Rectangle inRect = new Rectangle();
-            Rectangle outRect = new Rectangle();
+            Rectangle outRect = new Rectangle(srcRect.X, srcRect.Y, 0, 0);
 
             // Walks the destination row by row and, within each row, column by column. Each piece
             // is srcRect-sized except the last row and column, which are cut to the space left.
@@ -149,6 +149,7 @@ namespace SmartUIFramework.Imaging
                         GraphicsUnit.Pixel,
                         attributes
                         );
+                    attributes.Dispose();
                 }
                 else graphics.DrawImage(bitmap.Image, destRect, sourceRect, GraphicsUnit.Pixel);
             }

@@ -193,8 +193,9 @@ namespace SmartUIFramework.ListItems
             if (!(newStyle is ListItemLabelStyle))
                 throw new ArgumentException("Style must be a ListItemLabelStyle");
 
-            // Passes true only when the new style's Height differs from the current one.
-            bool useNewHeight = !(style.Height == (newStyle as ListItemLabelStyle).Height);
+            // Passes true only when the new style's row height (its background's preferred height,
+            // see Size) differs from the current one.
+            bool useNewHeight = !(style.BackgroundStyle.PreferedHeight == (newStyle as ListItemLabelStyle).BackgroundStyle.PreferedHeight);
             style = newStyle as ListItemLabelStyle;
             Invalidate(useNewHeight);
         }

@@ -69,9 +69,9 @@ namespace SmartUIFramework.ListItems
                 drawPicture.Offset(bounds.Left, bounds.Top);
 
                 base.Draw(new Rectangle(
-                    bounds.Left + backgroundBounds.Right,
+                    backgroundBounds.Right,
                     bounds.Top,
-                    bounds.Width - backgroundBounds.Right,
+                    bounds.Width - backgroundBounds.Width,
                     bounds.Height),
                     graphics);
 

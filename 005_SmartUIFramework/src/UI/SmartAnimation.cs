@@ -89,7 +89,7 @@ namespace SmartUIFramework.UI
             SetStyle(System.Windows.Forms.ControlStyles.SupportsTransparentBackColor, true);
             BackColor = System.Drawing.Color.Transparent;
 
-            // Subscribes to the shared tick for the life of the control.
+            // Subscribes to the shared tick for the life of the control (until Dispose).
             TimingManager.Tick += new EventHandler<TimingEventArgs>(TimingManager_Tick);
         }
 
@@ -110,8 +110,9 @@ namespace SmartUIFramework.UI
 
         protected override void Dispose(bool disposing)
         {
-            // Releases the buffer created in the constructor before base disposal.
+            // Releases the buffer created in the constructor and the tick before base disposal.
             ImagingHelper.Instance.ReleaseDoubleBuffer(this);
+            TimingManager.Tick -= new EventHandler<TimingEventArgs>(TimingManager_Tick);
             base.Dispose(disposing);
         }
 
@@ -140,7 +141,8 @@ namespace SmartUIFramework.UI
 
             ImagingHelper.Instance.DrawAnimation(animation, frameWidth, this, ClientRectangle, currentFrame);
             // Paints straight away through a new Graphics instead of waiting for Invalidate.
-            OnPaint(new System.Windows.Forms.PaintEventArgs(CreateGraphics(), new Rectangle(0, 0, Width, Height)));
+            using (Graphics graphics = CreateGraphics())
+                OnPaint(new System.Windows.Forms.PaintEventArgs(graphics, new Rectangle(0, 0, Width, Height)));
         }
     }
 }

@@ -51,9 +51,10 @@ namespace SmartUIFramework.UI
             // release elsewhere only redraws the arrows.
             if (leftArrowPressed || rightArrowPressed)
             {
+                bool leftPressed = leftArrowPressed;
                 leftArrowPressed = rightArrowPressed = false;
                 int month, year, day;
-                if (leftArrowRect.Contains(e.X, e.Y))
+                if (leftPressed && leftArrowRect.Contains(e.X, e.Y))
                 {
                     month = selectedDate.Month - 1;
                     year = selectedDate.Year;
@@ -68,7 +69,7 @@ namespace SmartUIFramework.UI
                     day = Math.Min(day, CultureInfo.CurrentCulture.Calendar.GetDaysInMonth(year, month));
                     this.SelectedDate = new DateTime(year, month, day);                            
                 }
-                else if (rightArrowRect.Contains(e.X, e.Y))
+                else if (!leftPressed && rightArrowRect.Contains(e.X, e.Y))
                 {
                     month = selectedDate.Month + 1;
                     year = selectedDate.Year;
@@ -178,7 +179,7 @@ namespace SmartUIFramework.UI
         void UpdateView()
         {
             // The grid depends only on month and year, so changing the day within a month keeps
-            // the existing cells. selectedCell is then updated by the caller.
+            // the existing cells. selectedCell is then updated by the SelectedDate setter.
             if (selectedDate.Month != oldSelectedDate.Month || selectedDate.Year != oldSelectedDate.Year)
             {
                 this.cells = new List<List<CalenderCell>>();
@@ -244,6 +245,8 @@ namespace SmartUIFramework.UI
                 // oldSelectedDate.
                 this.selectedDate = value;                
                 UpdateView();
+                // A day of the month already shown is marked in the existing grid.
+                foreach (List<CalenderCell> row in cells) foreach (CalenderCell cell in row) if (cell.IsDate && cell.Date == value) selectedCell = cell;
                 Redraw();
             }
         }

@@ -157,7 +157,8 @@ namespace SmartUIFramework.UI
             Point locationOnTheImageHolder = this.imageHolder.PointToClient(Control.MousePosition);
             SmartListItemBase item = GetItemAt(locationOnTheImageHolder.X, locationOnTheImageHolder.Y);
             // GetItemAt returns null when the point is below the last item.
-            item.OnDoubleClick();
+            if (item != null)
+                item.OnDoubleClick();
         }
 
         //!Event Handler
@@ -493,7 +494,6 @@ namespace SmartUIFramework.UI
                 imageHolder.Height = Math.Max(1, totalSize);
                 scrollIndicator.Width = style.ScrollIndicatorWidth;
                 scrollIndicator.Left = ClientSize.Width - style.ScrollIndicatorWidth;
-                scrollIndicator.Height = 10;
 
             }
             else
@@ -501,8 +501,7 @@ namespace SmartUIFramework.UI
                 imageHolder.Height =Math.Max(1, Height);
                 imageHolder.Width = Math.Max(1, totalSize);
                 scrollIndicator.Height = style.ScrollIndicatorWidth;
-                scrollIndicator.Left = ClientSize.Width - style.ScrollIndicatorWidth;
-                scrollIndicator.Height = 10;
+                scrollIndicator.Top = ClientSize.Height - style.ScrollIndicatorWidth;
             }            doubleBuffered = ImagingHelper.Instance.RecreateDoubleBuffer(imageHolder);
             ImagingHelper.Instance.ClearDoubleBuffer(imageHolder, Color.Black);
             foreach (SmartListItemBase item in Items)
@@ -610,6 +609,7 @@ namespace SmartUIFramework.UI
 
 
             Recreate();
+            base.OnResize(e);
         }
         #endregion
         #region Public Methods
@@ -633,7 +633,10 @@ namespace SmartUIFramework.UI
         #region public methods
         public void Clear()
         {
+            foreach (SmartListItemBase item in Items)
+                item.OnRemoved();
             Items.Clear();
+            currentSelected = null;
             if (!setUpMode)
             {                
                 // Position is reset before the redraw so the empty list is not left scrolled out

@@ -168,6 +168,7 @@ namespace SmartUIFramework.UI
 
         void SlidingBarSelection_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            if (Pages.Count == 0) return;
             // The release position is applied the same way as a move so the final step is not
             // lost.
             currentTouch = base.PointToClient(System.Windows.Forms.Control.MousePosition).X;
@@ -207,7 +208,7 @@ namespace SmartUIFramework.UI
 
         void SlidingBarSelection_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (e.Button == System.Windows.Forms.MouseButtons.None) return;
+            if (e.Button == System.Windows.Forms.MouseButtons.None || Pages.Count == 0) return;
             currentTouch = base.PointToClient(System.Windows.Forms.Control.MousePosition).X;
 
             SlidingBarSelection.Left += currentTouch - lastTouch;
@@ -239,6 +240,7 @@ namespace SmartUIFramework.UI
 
         void SlidingBarSelection_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            if (Pages.Count == 0) return;
             lastTouch = base.PointToClient(System.Windows.Forms.Control.MousePosition).X;
             IsSliding = true;
             // The background is captured once at drag start from the current page.
@@ -282,10 +284,11 @@ namespace SmartUIFramework.UI
             // zero, giving a non-finite float.
             float center = ((float)this.Width - (float)style.SlidingBarHeight) / (float)(Pages.Count - 1) * slidingTabPageIndex + (float)style.SlidingBarHeight / (float)2;
             float cursorPos = ((float)SlidingBar.Width / (float)Pages.Count * (slidingTabPageIndex + 1) - (float)style.SlidingBarHeight / (float)2);
-            // When the strip fits, sliderPosition keeps its current value and the strip is not
-            // scrolled.
+            // When the strip fits, it is not scrolled.
             if (SliderExceedsSize)
                 sliderPosition = center - cursorPos;
+            else
+                sliderPosition = 0;
 
             RedrawSlidingBarSelection();
             UpdateSliderPosition(true);

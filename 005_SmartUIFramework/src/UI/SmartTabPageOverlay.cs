@@ -35,6 +35,12 @@ namespace SmartUIFramework.UI
             this.Redraw(false);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            controlGraphics.Dispose();
+            base.Dispose(disposing);
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             // Ignore, we're painting in OnPaint

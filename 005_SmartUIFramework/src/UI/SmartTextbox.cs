@@ -110,7 +110,8 @@ namespace SmartUIFramework.UI
             undo.Enabled = BaseTextbox.CanUndo;
             copy.Enabled = cut.Enabled = (BaseTextbox.SelectionLength > 0);
 
-            paste.Enabled = !string.IsNullOrEmpty(Clipboard.GetDataObject().GetData(DataFormats.StringFormat) as string);
+            IDataObject clipboard = Clipboard.GetDataObject();
+            paste.Enabled = clipboard != null && !string.IsNullOrEmpty(clipboard.GetData(DataFormats.StringFormat) as string);
         }
 
         void undo_Click(object sender, EventArgs e)
@@ -245,6 +246,7 @@ namespace SmartUIFramework.UI
             BaseTextbox.Width = ((Width - BaseTextbox.Left) - style.RightBorder.PreferedWidth) - style.LeftBorder.PreferedWidth;
             BaseTextbox.Height = ((Height - BaseTextbox.Top) - style.UpperBorder.PreferedHeight) - style.BottomBorder.PreferedHeight;
             Recreate();
+            base.OnResize(e);
         }
 
         #endregion

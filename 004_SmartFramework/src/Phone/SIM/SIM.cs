@@ -37,7 +37,10 @@ namespace SmartFramework.Phone.SIM
 
       result=NativeFunctions.SimGetRecordInfo(hSIM, (IntPtr)SIM.SERVICE_PROVIDER, ref record);
       if (result != IntPtr.Zero)
+      {
+        NativeFunctions.SimDeinitialize(hSIM);
         throw new Exception("Could not read the service provider information from the SIM");
+      }
 
       // One byte larger than the size the SIM reports for the record.
       byte[] buffer = new byte[record.dwSize.ToInt32() + 1];
@@ -52,7 +55,10 @@ namespace SmartFramework.Phone.SIM
           ref readCount
         );
       if (result != IntPtr.Zero)
+      {
+        NativeFunctions.SimDeinitialize(hSIM);
         throw new Exception("Could not read the service provider from the SIM");
+      }
 
       // Sized to the bytes actually read.
       byte[]buffer2=new byte[readCount.ToInt32()];

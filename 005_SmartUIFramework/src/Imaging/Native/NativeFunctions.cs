@@ -88,6 +88,9 @@ namespace SmartUIFramework.Imaging.Native
         /// </summary>
         [DllImport("coredll.dll")]
         public static extern IntPtr SelectObject(IntPtr hdc, IntPtr hobject);
+
+        [DllImport("coredll.dll")]
+        public static extern bool DeleteObject(IntPtr hobject);
         
 
         #endregion

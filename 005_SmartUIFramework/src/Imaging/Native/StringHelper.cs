@@ -25,8 +25,9 @@ namespace SmartUIFramework.Imaging.Native
             IntPtr hFont = font.ToHfont();
             IntPtr hFontOld = NativeFunctions.SelectObject(dc, hFont);
             int res = NativeFunctions.DrawText(dc, text, text.Length, ref rect, flags);
-            // The old font is restored before releasing the DC.
+            // The old font is restored before releasing the DC, and the font handle is freed.
             NativeFunctions.SelectObject(dc, hFontOld);
+            NativeFunctions.DeleteObject(hFont);
             gr.ReleaseHdc(dc);            
             return new Size(rect.Right - rect.Left, rect.Bottom - rect.Top).ToSizeF();
         }

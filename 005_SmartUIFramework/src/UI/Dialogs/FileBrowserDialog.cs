@@ -211,8 +211,10 @@ namespace SmartUIFramework.UI.Dialogs
 
             // The list is filled before the form is shown, so it opens already populated.
             dlg.BrowseCurrent();
-            if( dlg.ShowDialog() == DialogResult.OK )
-                return dlg.currentFolder;
+            // The form is disposed once it has closed.
+            using( dlg )
+                if( dlg.ShowDialog() == DialogResult.OK )
+                    return dlg.currentFolder;
 
             // Cancel or closing without OK gives an empty string, not null.
             return String.Empty;
@@ -240,8 +242,9 @@ namespace SmartUIFramework.UI.Dialogs
             // The list is filled before the form is shown, so it opens already populated.
             dlg.BrowseCurrent();
             // currentFile is null unless a file was clicked before OK was pressed.
-            if( dlg.ShowDialog() == DialogResult.OK )
-                return dlg.currentFile;
+            using( dlg )
+                if( dlg.ShowDialog() == DialogResult.OK )
+                    return dlg.currentFile;
 
             // Cancel or closing without OK gives an empty string, not null.
             return String.Empty;
@@ -425,8 +428,13 @@ namespace SmartUIFramework.UI.Dialogs
         protected override void OnClosed( EventArgs e )
         {
             // Ensure all image are deleted
+            // The Icon made from the shell's handle does not own it, so the handle is freed too.
             foreach( var item in cachedExtensionImages )
+            {
+                IntPtr hIcon = item.Value.Icon.Handle;
                 item.Value.Dispose();
+                System32Helper.DestroyIcon( hIcon );
+            }
 
             base.OnClosed( e );
         }

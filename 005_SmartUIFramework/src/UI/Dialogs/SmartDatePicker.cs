@@ -97,10 +97,12 @@ namespace SmartUIFramework.UI.Dialogs
 
         public static SmartDateTimePickerResult Show(SmartDateTimePickerArgs smartDatePickerArgs)
         {
-            SmartDatePicker dp = new SmartDatePicker(smartDatePickerArgs);
+            using (SmartDatePicker dp = new SmartDatePicker(smartDatePickerArgs))
+            {
             dp.ShowDialog();
             // Result is null unless a menu entry was clicked or it was set from outside.
             return dp.Result;
+            }
         }
     }
 }

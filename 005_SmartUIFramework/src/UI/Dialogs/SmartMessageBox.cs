@@ -224,7 +224,7 @@ namespace SmartUIFramework.UI.Dialogs
                 SizeF sf = StringHelper.MeasureString(g, lblText.Font, lblText.Text, lblText.Width);
 
                 g.Dispose();
-                NativeFunctions.ReleaseDC(IntPtr.Zero, hdc);
+                NativeFunctions.ReleaseDC(base.Handle, hdc);
 
                 lblText.Height = (int)sf.Height;
             }
@@ -251,9 +251,11 @@ namespace SmartUIFramework.UI.Dialogs
         /// </summary>
         public static MessageBoxResult Show(MessageBoxParams param)
         {
-            SmartMessageBox mb = new SmartMessageBox(param);
+            using (SmartMessageBox mb = new SmartMessageBox(param))
+            {
             mb.ShowDialog();
             return mb.Result;
+            }
         }
 
         public static MessageBoxResult Show(

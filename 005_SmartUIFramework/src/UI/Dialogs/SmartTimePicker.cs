@@ -48,9 +48,11 @@ namespace SmartUIFramework.UI.Dialogs
 
         public static SmartDateTimePickerResult Show(SmartDateTimePickerArgs smartTimePickerArgs)
         {
-            SmartTimePicker dialog = new SmartTimePicker(smartTimePickerArgs);
+            using (SmartTimePicker dialog = new SmartTimePicker(smartTimePickerArgs))
+            {
             dialog.ShowDialog();
             return dialog.Result;
+            }
         }
 
         private SmartTimePicker(SmartDateTimePickerArgs args)
