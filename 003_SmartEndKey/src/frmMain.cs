@@ -1097,7 +1097,6 @@ namespace SmartEndKey
                 Program.Settings.InvisibleShortcuts.Add("RingTone");
             Program.SaveSettings();
             LoadShortcuts();
-            RecreateShortcutList();
             return;
         }
 

@@ -300,6 +300,12 @@ public class ControlTests
         float position = Ui.Run(() => Find.Field<float>(list, "currentPosition"));
         Assert.True(position < 0);
         Assert.Equal(0, (int)position % size);
+
+        // Presses released within the same tick of the clock, with no movement between.
+        MethodInfo down = typeof(SmartList).GetMethod("imageHolder_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+        MethodInfo up = typeof(SmartList).GetMethod("imageHolder_MouseUp", BindingFlags.NonPublic | BindingFlags.Instance);
+        var press = new MouseEventArgs(MouseButtons.Left, 1, 50, 10, 0);
+        Ui.Run(() => { for (int i = 0; i < 20; i++) { down.Invoke(list, new object[] { list, press }); up.Invoke(list, new object[] { list, press }); } });
         Close(list);
     }
 
