@@ -56,9 +56,8 @@ public class SmartEndKeyJobTests : SmartEndKeyFixture
     {
         // A close under way finishes first: its end stops the timing, which the next window needs.
         Ui.WaitFor(() => !Find.Field<bool>(main, "isClosing"));
-        // Hidden first, so that no redraw is scheduled for a window that is gone; its wait animation
-        // would go on taking the timing's ticks.
-        Ui.Run(() => { main.Hide(); Find.Field<SmartAnimation>(main, "waitAnim").EnableAnimation = false; });
+        // Hidden first, so that no redraw is scheduled for a window that is gone.
+        Ui.Run(() => main.Hide());
         Thread.Sleep(500);
         Ui.Run(() => main.Dispose());
         Ui.ResetTiming();

@@ -309,6 +309,14 @@ public class ControlTests
         Close(list);
     }
 
+    /// <summary>A tab page whose icons are all of the one colour.</summary>
+    static SmartTabPage Page(Color colour)
+    {
+        var bitmap = new Bitmap(20, 20);
+        using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(colour);
+        return new SmartTabPage { SmallIcon = new ImageContainer(bitmap), BigIcon = new ImageContainer(bitmap), SelectedSmallIcon = new ImageContainer(bitmap) };
+    }
+
     [Fact]
     public void ATabControlChangesPagesUnlessTheChangeIsCancelled()
     {
@@ -319,9 +327,7 @@ public class ControlTests
             var t = new SmartTabControl();
             foreach (Color colour in new[] { Color.Red, Color.Green })
             {
-                var bitmap = new Bitmap(20, 20);
-                using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(colour);
-                var page = new SmartTabPage { SmallIcon = new ImageContainer(bitmap), BigIcon = new ImageContainer(bitmap), SelectedSmallIcon = new ImageContainer(bitmap) };
+                var page = Page(colour);
                 pages.Add(page);
                 t.Pages.Add(page);
             }
@@ -349,9 +355,7 @@ public class ControlTests
             tabs.Size = new Size(200, 300);
             for (int i = 0; i < 8; i++)
             {
-                var bitmap = new Bitmap(20, 20);
-                using (Graphics g = Graphics.FromImage(bitmap)) g.Clear(i == 0 ? Color.Red : Color.Blue);
-                var page = new SmartTabPage { SmallIcon = new ImageContainer(bitmap), BigIcon = new ImageContainer(bitmap), SelectedSmallIcon = new ImageContainer(bitmap) };
+                var page = Page(i == 0 ? Color.Red : Color.Blue);
                 pages.Add(page);
                 tabs.Pages.Add(page);
             }
